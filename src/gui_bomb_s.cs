@@ -1,0 +1,32 @@
+/*
+ * Reads the saved bomb count once at start and writes it as text to pgs every fixed step, setting
+ * pgs.hide to 1 when the count is zero.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class gui_bomb_s : MonoBehaviour
+{
+	private pgs pgs;
+	public int lvl;
+
+	public gui_bomb_s()
+	{
+	}
+
+	public virtual void Start()
+	{
+		this.pgs = ((pgs)(GetComponent("pgs")));
+		lvl = PlayerPrefs.GetInt("svi_bomb");
+	}
+
+	public virtual void FixedUpdate()
+	{
+		this.pgs.TextSettings.one_string = lvl.ToString();
+		if (lvl == 0)
+		{
+			this.pgs.hide = 1;
+		}
+	}
+}

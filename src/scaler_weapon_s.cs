@@ -1,0 +1,79 @@
+/*
+ * Works as the shop button for the weapon: each press buys one level if the shared money_s on the
+ * "money" object holds at least cost, saving both the money and the "svi_weapon" level, and the
+ * sound setting picks a buy or refusal sound.
+ */
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class scaler_weapon_s : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        pgs = (pgs)((Component)this).GetComponent("pgs");
+        money_s = (money_s)(GameObject.Find("money").GetComponent("money_s"));
+        lvl = PlayerPrefs.GetInt("svi_weapon");
+        sound = PlayerPrefs.GetInt("sound");
+    }
+
+    public virtual void Update()
+    {
+        this.pgs.ImageSettings.image1 = images[curr_image];
+        // The button shows images[lvl], and lvl can reach 9, so images needs at least 10 entries.
+        this.pgs.button_image = images[lvl];
+        if (this.pgs.pressed)
+            if (lvl < 9)
+            {
+                // Money equal to cost is enough: with cost 350, money 1000 drops to 650; at level
+                // 9 or with too little money, nothing is bought and sound_no plays if sound is on.
+                if (!(this.money_s.money < cost))
+                {
+                    this.money_s.money = this.money_s.money - cost;
+                    this.money_s.update_money();
+                    lvl++;
+                    PlayerPrefs.SetInt("svi_weapon", lvl);
+                    if (sound == 1)
+                        Instantiate(
+                            sound_buy,
+                            ((Component)this).transform.position,
+                            Quaternion.identity
+                        );
+                }
+                else if (sound == 1)
+                    Instantiate(sound_no, ((Component)this).transform.position, Quaternion.identity);
+            }
+            else if (sound == 1)
+                Instantiate(sound_no, ((Component)this).transform.position, Quaternion.identity);
+        // Sent every frame while the pgs scale is above 1, which keeps info_text showing this
+        // line.
+        if (!(this.pgs.scale <= 1))
+            GameObject.Find("info_text").SendMessage(
+                "set_text",
+                (object)"Power of your shots."
+            );
+    }
+
+    public void Main()
+    {
+    }
+
+    public Texture2D[] images;
+
+    private pgs pgs;
+
+    public int curr_image = 0;
+
+    public int cost = 0;
+
+    private int lvl = 0;
+
+    private money_s money_s;
+
+    public GameObject sound_buy;
+
+    private int sound = 0;
+
+    public GameObject sound_no;
+}
