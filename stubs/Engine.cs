@@ -124,7 +124,7 @@ namespace UnityEngine
     static class Cloner
     {
         static bool Serialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         static IEnumerable<FieldInfo> Fields(Type type)
         {
@@ -142,9 +142,10 @@ namespace UnityEngine
             if (depth > 7) return;
             foreach (var f in Fields(target.GetType()))
             {
-                if (f.GetValue(target) != null) continue;
                 Type t = f.FieldType;
-                if (t == typeof(string)) f.SetValue(target, "");
+                object value = f.GetValue(target);
+                if (value != null) { if (IsSerializableClass(t)) FillSerialized(value, depth + 1); }
+                else if (t == typeof(string)) f.SetValue(target, "");
                 else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
                 else if (IsSerializableClass(t)) { var v = Activator.CreateInstance(t); FillSerialized(v, depth + 1); f.SetValue(target, v); }
             }
