@@ -88,7 +88,7 @@ namespace UnityEngine
         static IEnumerable<Collider> All() =>
             Engine.objects.Where(g => g.live).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.live).ToList();
 
-        // One fixed step of trigger contacts.
+        // One fixed step of trigger contacts: Enter on the first step of a contact, Stay on each.
         internal static void Step()
         {
             var all = All().ToList();
@@ -98,7 +98,10 @@ namespace UnityEngine
                     if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j]))
                         now.Add((all[i], all[j]));
             foreach (var pair in now)
-                Tell(pair, touching.Remove(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            {
+                if (!touching.Remove(pair)) Tell(pair, "OnTriggerEnter");
+                Tell(pair, "OnTriggerStay");
+            }
             foreach (var pair in touching.Where(p => p.Item1.live && p.Item2.live))
                 Tell(pair, "OnTriggerExit");
             touching = now;

@@ -17,15 +17,15 @@ public abstract class EngineTest
         UnityEngine.Random.InitState(1);
     }
 
-    // A prefab under a tag, so that its copies can be counted.
-    protected static GameObject Prefab(string name, string tag = "spawned")
+    // A prefab, tagged with its own name unless told otherwise, so that its copies can be counted.
+    protected static GameObject Prefab(string name, string tag = null)
     {
         var prefab = Engine.Prefab(name);
-        prefab.tag = tag;
+        prefab.tag = tag ?? name;
         return prefab;
     }
 
-    protected static int Count(string tag = "spawned") => GameObject.FindGameObjectsWithTag(tag).Length;
+    protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     // Loads a scene through Application's builder, as LoadLevel does.
     protected static void Load(string scene, Action build)

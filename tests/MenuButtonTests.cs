@@ -148,7 +148,7 @@ public class MenuButtonTests : EngineTest
         var click = Prefab("sound_fast");
         Load("scene4", () => AllButtons(click));
         Engine.Frames(30);
-        Assert.Equal(clicks, Count());
+        Assert.Equal(clicks, Count("sound_fast"));
     }
 
     [Fact]
