@@ -512,11 +512,11 @@ public class bonus_creater_s : MonoBehaviour
 			{
 				rel2 = 0;
 				rand = Mathf.Ceil(Random.value * 2);
-				if (rand == 5)
+				if (rand == 1)
 				{
 					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
 				}
-				if (rand == 6)
+				if (rand == 2)
 				{
 					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
 				}
