@@ -64,7 +64,7 @@ public abstract class MissionTest : EngineTest
         Load(scene, () =>
         {
             var camera = new GameObject("camera").AddComponent<Camera>();
-            camera.transform.position = new Vector3(0, 20, -20);
+            camera.transform.position = new Vector3(0, 40, -40);
             camera.transform.rotation = Quaternion.Euler(45, 0, 0);
             new GameObject("engine1");
             new GameObject("engine2");
