@@ -6,20 +6,6 @@ using Xunit;
 
 public class GgWeaponTests : MissionTest
 {
-    // A still enemy1_s target with a wide collider.
-    protected static enemy1_s Target(Vector3 at, int hp = 100000, string name = "target")
-    {
-        var prefab = Prefab(name, "tag_enemy");
-        prefab.AddComponent<SphereCollider>().radius = 2;
-        var enemy = prefab.AddComponent<enemy1_s>();
-        enemy.hp = hp;
-        enemy.mesh_textured = Child(prefab, "textured");
-        enemy.mesh_textured.AddComponent<Renderer>();
-        enemy.exp = Prefab(name + "_exp");
-        enemy.bullet = Prefab("enemy_bullet");
-        return UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<enemy1_s>();
-    }
-
     Vector3 Viewport() => GameObject.Find("camera").GetComponent<Camera>().WorldToViewportPoint(gg.transform.position);
 
     [Theory]

@@ -17,7 +17,8 @@ public abstract class MissionTest : EngineTest
     protected static T Hud<T>(string name) where T : MonoBehaviour
     {
         var hud = new GameObject(name);
-        hud.AddComponent<pgs>();
+        // In a corner, away from the mouse in the middle of the screen.
+        hud.AddComponent<pgs>().ImageSettings.screen_side = TextAnchor.UpperLeft;
         return hud.AddComponent<T>();
     }
 
@@ -114,12 +115,17 @@ public abstract class MissionTest : EngineTest
         });
     }
 
-    // An enemy prefab with a textured mesh child and an explosion, as the enemy scripts expect.
-    protected static GameObject EnemyPrefab<T>(string name, out T script) where T : MonoBehaviour
+    // A still enemy1_s target with a wide collider.
+    protected static enemy1_s Target(Vector3 at, int hp = 100000, string name = "target")
     {
-        var enemy = Prefab(name, "tag_enemy");
-        enemy.AddComponent<SphereCollider>().radius = 1;
-        script = enemy.AddComponent<T>();
-        return enemy;
+        var prefab = Prefab(name, "tag_enemy");
+        prefab.AddComponent<SphereCollider>().radius = 2;
+        var enemy = prefab.AddComponent<enemy1_s>();
+        enemy.hp = hp;
+        enemy.mesh_textured = Child(prefab, "textured");
+        enemy.mesh_textured.AddComponent<Renderer>();
+        enemy.exp = Prefab(name + "_exp");
+        enemy.bullet = Prefab("enemy_bullet");
+        return UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<enemy1_s>();
     }
 }
