@@ -7,60 +7,6 @@ using Xunit;
 
 public class EnemyTests : MissionTest
 {
-    static readonly Texture2D Skin = new Texture2D(1, 1);
-
-    // A prefab of the kind, with what its script's fields name: a mesh with an Animation, a
-    // textured mesh, effects, clips (1 s each), and prefabs tagged with their field's name.
-    static GameObject Kind(Type type, string name = null, string tag = "tag_enemy")
-    {
-        var prefab = Prefab(name ?? type.Name, tag);
-        prefab.AddComponent<SphereCollider>().radius = 1;
-        var script = prefab.AddComponent(type);
-        foreach (var f in type.GetFields().Where(f => f.DeclaringType == type))
-        {
-            if (f.FieldType == typeof(AnimationClip)) f.SetValue(script, new AnimationClip { name = f.Name, length = 1 });
-            else if (f.FieldType == typeof(ParticleEmitter)) f.SetValue(script, Child(prefab, f.Name).AddComponent<ParticleEmitter>());
-            else if (f.FieldType == typeof(GameObject) && (f.Name.StartsWith("mesh") || f.Name.Contains("eff") || f.Name == "laser_mesh"))
-            {
-                var child = Child(prefab, f.Name);
-                child.AddComponent<Renderer>().material.mainTexture = Skin;
-                child.AddComponent<ParticleEmitter>().emit = false;
-                child.AddComponent<Animation>().AddClip(new AnimationClip { length = 1 }, "Idle 01");
-                f.SetValue(script, child);
-            }
-            else if (f.FieldType == typeof(GameObject) && f.Name != "part") f.SetValue(script, Prefab(prefab.name + "." + f.Name));
-            else if (f.Name == "hp") f.SetValue(script, Convert.ChangeType(100, f.FieldType));
-        }
-        return prefab;
-    }
-
-    T Spawn<T>(GameObject prefab, Vector3 at, float speed = 0) where T : MonoBehaviour
-    {
-        var script = UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<T>();
-        if (typeof(T).GetField("speed") is var f && f != null) f.SetValue(script, speed);
-        return script;
-    }
-
-    // gg stays still, and with weapon level 0 its gun fires nothing.
-    void Quiet()
-    {
-        MouseAt(640, 360);
-        PlayerPrefs.SetInt("svi_weapon", -1);
-        Mission();
-    }
-
-    T Spawn<T>(Vector3 at, float speed = 0, string tag = "tag_enemy") where T : MonoBehaviour
-    {
-        Quiet();
-        return Spawn<T>(Kind(typeof(T), null, tag), at, speed);
-    }
-
-    // Copies of the prefab in field of kind T.
-    static int Made<T>(string field) => Count(typeof(T).Name + "." + field);
-
-    static Texture Texture(MonoBehaviour enemy) =>
-        ((GameObject)enemy.GetType().GetField("mesh_textured").GetValue(enemy)).GetComponent<Renderer>().material.mainTexture;
-
     [Theory]
     [InlineData(typeof(enemy1_s), 97f, "exp", 0)]
     [InlineData(typeof(enemy2_s), 97.5f, "end_exp", 0)]

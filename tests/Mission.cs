@@ -1,5 +1,6 @@
 // Test helper: a mission scene as the game holds it: gg (gg_s with a trigger collider, its mesh,
 // barrier and laser), the camera, the engines, the HUD objects and the prefabs gg_s names.
+using System;
 using System.Linq;
 using UnityEngine;
 
@@ -128,4 +129,58 @@ public abstract class MissionTest : EngineTest
         enemy.bullet = Prefab("enemy_bullet");
         return UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<enemy1_s>();
     }
+
+    protected static readonly Texture2D Skin = new Texture2D(1, 1);
+
+    // A prefab of the kind, with what its script's fields name: a mesh with an Animation, a
+    // textured mesh, effects, clips (1 s each), and prefabs tagged with their field's name.
+    protected static GameObject Kind(Type type, string name = null, string tag = "tag_enemy")
+    {
+        var prefab = Prefab(name ?? type.Name, tag);
+        prefab.AddComponent<SphereCollider>().radius = 1;
+        var script = prefab.AddComponent(type);
+        foreach (var f in type.GetFields().Where(f => f.DeclaringType == type))
+        {
+            if (f.FieldType == typeof(AnimationClip)) f.SetValue(script, new AnimationClip { name = f.Name, length = 1 });
+            else if (f.FieldType == typeof(ParticleEmitter)) f.SetValue(script, Child(prefab, f.Name).AddComponent<ParticleEmitter>());
+            else if (f.FieldType == typeof(GameObject) && !f.Name.StartsWith("sound") && new[] { "mesh", "eff", "laser", "point" }.Any(f.Name.Contains))
+            {
+                var child = Child(prefab, f.Name);
+                child.AddComponent<Renderer>().material.mainTexture = Skin;
+                child.AddComponent<ParticleEmitter>().emit = false;
+                child.AddComponent<Animation>().AddClip(new AnimationClip { length = 1 }, "Idle 01");
+                f.SetValue(script, child);
+            }
+            else if (f.FieldType == typeof(GameObject) && f.Name != "part") f.SetValue(script, Prefab(prefab.name + "." + f.Name));
+            else if (f.Name == "hp") f.SetValue(script, Convert.ChangeType(100, f.FieldType));
+        }
+        return prefab;
+    }
+
+    protected static T Spawn<T>(GameObject prefab, Vector3 at, float speed = 0) where T : MonoBehaviour
+    {
+        var script = UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<T>();
+        if (typeof(T).GetField("speed") is var f && f != null) f.SetValue(script, speed);
+        return script;
+    }
+
+    // gg stays still, and with weapon level 0 its gun fires nothing.
+    protected void Quiet(string scene = "scene1", System.Action more = null)
+    {
+        MouseAt(640, 360);
+        PlayerPrefs.SetInt("svi_weapon", -1);
+        Mission(scene, more);
+    }
+
+    protected T Spawn<T>(Vector3 at, float speed = 0, string tag = "tag_enemy") where T : MonoBehaviour
+    {
+        Quiet();
+        return Spawn<T>(Kind(typeof(T), null, tag), at, speed);
+    }
+
+    // Copies of the prefab in field of kind T.
+    protected static int Made<T>(string field) => Count(typeof(T).Name + "." + field);
+
+    protected static Texture Texture(MonoBehaviour enemy) =>
+        ((GameObject)enemy.GetType().GetField("mesh_textured").GetValue(enemy)).GetComponent<Renderer>().material.mainTexture;
 }
