@@ -77,7 +77,6 @@ namespace UnityEngine
         public static void Frame()
         {
             float dt = FrameTime * Time.timeScale;
-            Time.deltaTime = dt;
             Time.now += dt;
             StartPending();
             while (fixedTime + FrameTime <= Time.now + 1e-6)
@@ -135,7 +134,8 @@ namespace UnityEngine
 
         static bool IsSerializableClass(Type t) =>
             t.IsClass && !typeof(Object).IsAssignableFrom(t) && t != typeof(string) && !t.IsArray &&
-            t.IsDefined(typeof(SerializableAttribute), false) && t.Namespace != "System" && t.GetConstructor(Type.EmptyTypes) != null;
+            t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || t.Namespace == "UnityEngine") &&
+            t.GetConstructor(Type.EmptyTypes) != null;
 
         internal static void FillSerialized(object target, int depth = 0)
         {

@@ -44,7 +44,7 @@ namespace UnityEngine
 
     public class ParticleEmitter : Component { public bool emit = true; }
 
-    public class Light : Behaviour { public float intensity = 1; }
+    public class Light : Behaviour { }
 
     [Serializable]
     public class AnimationState

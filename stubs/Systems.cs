@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime { get; internal set; }
         internal static double now;
         public static float time => (float)now;
     }
@@ -55,11 +54,11 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor { public static CursorLockMode lockState; }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
+    public enum RuntimePlatform { WindowsEditor = 7, LinuxPlayer = 13 }
 
     public static class Application
     {

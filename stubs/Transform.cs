@@ -34,7 +34,6 @@ namespace UnityEngine
             _parent?.children.Add(this);
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);

@@ -54,6 +54,17 @@ public abstract class EngineTest
         Input.SetMouseButton(0, false);
     }
 
+    // What act writes to standard output.
+    protected static string Printed(Action act)
+    {
+        var output = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     protected static List<string> Labels() => GUI.drawn.Where(d => d.text != null).Select(d => d.text).ToList();
 
     protected static void Set(object target, string field, object value) =>

@@ -154,15 +154,9 @@ public class MenuButtonTests : EngineTest
     [Fact]
     public void The_example_starts_at_the_splash_and_ends_in_the_mission_select()
     {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Assert.Equal(0, Assembly.Load("example").EntryPoint.Invoke(null, null));
-        }
-        finally { Console.SetOut(console); }
-        string text = output.ToString();
+        object exit = null;
+        string text = Printed(() => exit = Assembly.Load("example").EntryPoint.Invoke(null, null));
+        Assert.Equal(0, exit);
         Assert.Contains("scene: splash", text);
         Assert.Contains("labels: PLAY | OPTIONS | EXIT", text);
         Assert.EndsWith("scene: scene_missions" + Environment.NewLine, text);

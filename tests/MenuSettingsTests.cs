@@ -8,16 +8,6 @@ using Xunit;
 
 public class MenuSettingsTests : MissionTest
 {
-    static string Printed(Action act)
-    {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { act(); }
-        finally { Console.SetOut(console); }
-        return output.ToString();
-    }
-
     [Fact]
     public void The_sound_switch_shows_and_flips_the_sound_setting()
     {

@@ -199,19 +199,15 @@ public class PgsTests : EngineTest
         pgs.ImageSettings.horizontal_number = 1;
         Engine.Frames(5);
         var before = Image().rect;
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
+        string printed = Printed(() =>
         {
             MouseAt(640 + 270, 360);
             Input.SetMouseButton(2, true);
             Engine.Frame();
             MouseAt(700, 300);
             Engine.Frame();
-        }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Edit not allowed! Used horizontal or Vertical ImageSettings.offset.", output.ToString());
+        });
+        Assert.Contains("Edit not allowed! Used horizontal or Vertical ImageSettings.offset.", printed);
         AssertRect(before.x, before.y, before.width, before.height, Image().rect);
     }
 
@@ -225,14 +221,10 @@ public class PgsTests : EngineTest
         Engine.Frames(2);
         AssertRect(1010, 630, 270, 90, Image().rect);
         Assert.Same(Image1, Image().texture);
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { Click(1100, 50); }
-        finally { Console.SetOut(console); }
+        string printed = Printed(() => Click(1100, 50));
         Assert.Same(Image2, Image().texture);
         Assert.Equal(1.1f, Image().matrix.m00, 4);
-        Assert.Equal("press panel" + Environment.NewLine, output.ToString());
+        Assert.Equal("press panel" + Environment.NewLine, printed);
     }
 
     static resolution_slider_s Slider(bool vertical)
