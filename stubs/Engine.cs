@@ -1,7 +1,6 @@
 // Stand-in for Unity's player loop and scene loading, for the host's part (the example and the
 // tests): build objects and prefabs, register scene builders, step frames. Not Unity.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
