@@ -297,7 +297,7 @@ public class EnemyTests : MissionTest
         Quiet();
         var enemy = Spawn<enemy9_s>(prefab, new Vector3(-5, 0, 20));
         Engine.Frames(49);
-        Assert.False(laser.GetComponent<Renderer>() && enemy.laser_mesh.GetComponent<Renderer>().enabled);
+        Assert.False(enemy.laser_mesh.GetComponent<Renderer>().enabled);
         Assert.Equal(100f, gg.hp);
         Assert.Equal(1, Made<enemy9_s>("sound_laser"));
         Engine.Frames(11);

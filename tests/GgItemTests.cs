@@ -27,7 +27,7 @@ public class GgItemTests : MissionTest
         Still();
         Key("1");
         Assert.Equal(1, PlayerPrefs.GetInt("svi_barrier"));
-        Assert.Equal(1, gg.barrier.GetComponent<barrier_s>() ? GameObject.FindGameObjectsWithTag("bonus_message").Length : 0);
+        Assert.Equal(1, Count("bonus_message"));
         Engine.Frames(5);
         Assert.Contains("BARRIER ACTIVATED!", Labels());
         Key("1");
