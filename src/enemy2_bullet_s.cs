@@ -41,7 +41,8 @@ public class enemy2_bullet_s : MonoBehaviour {
 
     public virtual void OnTriggerEnter (Collider coll)
     {
-        if (coll.name == "gg")
+        // The null check ignores contacts that arrive before Start has found gg.
+        if (coll.name == "gg" && gg != null)
         {
             gg.SendMessage("quake", 1);
             gg.SendMessage("set_damage", 5);

@@ -136,6 +136,21 @@ public class EnemyTests : MissionTest
         deleted.SendMessage("del");
         Engine.Frame();
         Assert.False(deleted);
+
+        // An enemy2 standing on gg fires a shot that touches gg in the step it spawns, before
+        // its Start: that contact does no harm and the shot flies on.
+        var caster = Spawn<enemy2_s>(Kind(typeof(enemy2_s), "caster"), gg.transform.position);
+        caster.bullet = Kind(typeof(enemy2_bullet_s), "point_blank", "point_blank");
+        caster.bullet.GetComponent<enemy2_bullet_s>().speed = 0.2f;
+        Set(caster, "mode", 2);
+        float hp = gg.hp;
+        for (int i = 0; i < 60 && Count("point_blank") == 0; i++) Engine.Frame();
+        var shot = GameObject.FindGameObjectsWithTag("point_blank").Single();
+        var from = shot.transform.position;
+        Engine.Frames(5);
+        Assert.True(shot);
+        Assert.Equal(hp, gg.hp);
+        Assert.Equal(1f, Vector3.Distance(from, shot.transform.position), 3);
     }
 
     [Fact]
