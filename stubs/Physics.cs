@@ -134,7 +134,7 @@ namespace UnityEngine
         {
             Vector3 m = o - c;
             float b = Vector3.Dot(m, d), k = Vector3.Dot(m, m) - r * r;
-            if (k <= 0) return 0;
+            if (k <= 0) return -1;
             float disc = b * b - k;
             if (b > 0 || disc < 0) return -1;
             return -b - (float)Math.Sqrt(disc);
@@ -142,7 +142,7 @@ namespace UnityEngine
 
         static float RayBox(Vector3 o, Vector3 d, (Vector3 c, Vector3[] axes, Vector3 half) b)
         {
-            float tmin = 0, tmax = float.MaxValue;
+            float tmin = float.MinValue, tmax = float.MaxValue;
             Vector3 p = b.c - o;
             for (int i = 0; i < 3; i++)
             {
@@ -153,7 +153,7 @@ namespace UnityEngine
                 tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return -1;
             }
-            return tmin;
+            return tmin >= 0 ? tmin : -1;
         }
     }
 }

@@ -166,6 +166,14 @@ public class GgWeaponTests : MissionTest
         Assert.False(rocket);
         Assert.Equal(100000 - 50, enemy.hp);
         Assert.Equal(1, Count("rocket_exp"));
+
+        // The first ray starts inside gg, which does not hide an enemy within its reach.
+        var near = Target(gg.transform.position + new Vector3(0, 0, 3.5f), 100000, "near");
+        rocket = UnityEngine.Object.Instantiate(gg.rocket, gg.transform.position, Quaternion.identity).GetComponent<rocket_s>();
+        rocket.power = 50;
+        Engine.Frame();
+        Assert.False(rocket);
+        Assert.Equal(100000 - 50, near.hp);
     }
 
     [Fact]
