@@ -71,7 +71,7 @@ public class electro_s : MonoBehaviour
 			i = 0;
 			while (i < all_enemy.Length)
 			{
-				for (j = 0; j < all_enemy.Length; j++)
+				for (j = 0; j < all_enemy.Length - 1; j++)
 				{
 					if (!(dist_arr[j] <= dist_arr[j + 1]))
 					{

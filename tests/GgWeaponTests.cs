@@ -204,20 +204,22 @@ public class GgWeaponTests : MissionTest
         Assert.Equal(0, gg.electro_bonus);
     }
 
-    [Fact]
-    public void An_electro_shot_strikes_the_five_nearest_enemies_draws_bolts_and_explodes()
+    [Theory]
+    [InlineData(6)]
+    [InlineData(50)]
+    public void An_electro_shot_strikes_the_five_nearest_enemies_draws_bolts_and_explodes(int enemies)
     {
         Mission("scene1", () =>
         {
-            for (int i = 0; i < 6; i++) Target(new Vector3(i * 3, 0, 8 + i), 100000, "enemy" + i).speed = 0;
+            for (int i = 0; i < enemies; i++) Target(i < 6 ? new Vector3(i * 3, 0, 8 + i) : new Vector3(20, 0, i - 20), 100000, "enemy" + i).speed = 0;
         });
         gg.electro.GetComponent<electro_s>().power = 1000;
         var shot = UnityEngine.Object.Instantiate(gg.electro, new Vector3(0, 0, 2), Quaternion.identity);
         Engine.Frames(30);
         Assert.False(shot);
-        var hp = Enumerable.Range(0, 6).Select(i => GameObject.FindGameObjectsWithTag("tag_enemy").Single(e => e.GetComponent<enemy1_s>().exp.name == "enemy" + i + "_exp").GetComponent<enemy1_s>().hp).ToList();
+        var hp = Enumerable.Range(0, enemies).Select(i => GameObject.FindGameObjectsWithTag("tag_enemy").Single(e => e.GetComponent<enemy1_s>().exp.name == "enemy" + i + "_exp").GetComponent<enemy1_s>().hp).ToList();
         Assert.All(hp.Take(5), h => Assert.True(h < 100000));
-        Assert.Equal(100000, hp[5]);
+        Assert.All(hp.Skip(5), h => Assert.Equal(100000, h));
         Assert.Equal(1, Count("electro_exp"));
     }
 
