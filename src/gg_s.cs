@@ -277,7 +277,7 @@ public class gg_s : MonoBehaviour {
 	public void  Update (){
 		// Presses are read in Update because GetMouseButtonDown and GetKeyDown are true only
 		// during the frame of the press.
-		if (Input.GetMouseButtonDown(1) && rocket_rel == 0){
+		if (Input.GetMouseButtonDown(1) && rocket_rel == 0 && hp > 0){
 			rocket_rel = 1000;
 			if (sound == 1)
 				Instantiate(sound_rocket, transform.position, Quaternion.identity);
@@ -308,8 +308,8 @@ public class gg_s : MonoBehaviour {
 				PlayerPrefs.SetInt ("svi_bomb", gui_bomb_s.lvl);
    			}
    		}
-   		// Repair works only below full hp, so no item is spent at 100.
-   		if (Input.GetKeyDown("3") && hp < 100) {
+   		// Repair works only below full hp and above 0, so no item is spent at 100 or on a wreck.
+   		if (Input.GetKeyDown("3") && hp < 100 && hp > 0) {
    			if (gui_repair_s.lvl > 0) {
 				hp = 100;
 				gui_repair_s.lvl -= 1;

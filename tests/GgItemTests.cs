@@ -102,6 +102,16 @@ public class GgItemTests : MissionTest
         Assert.Equal(40f, gg.hp);
         Engine.Frames(100);
         Assert.Equal(0, Count("repair_eff"));
+
+        // While the wreck's countdown runs, a repair is refused and the life is spent as usual.
+        GameObject.Find("gui_repair").GetComponent<gui_repair_s>().lvl = 1;
+        gg.hp = 0;
+        Engine.Frames(5);
+        Key("3");
+        Assert.Equal(0f, gg.hp);
+        Engine.Frames(200);
+        Assert.True(gg.mesh.activeSelf);
+        Assert.Equal(2, GameObject.Find("hp_bar").GetComponent<hp_bar_s>().life);
     }
 
     [Theory]

@@ -150,6 +150,14 @@ public class GgWeaponTests : MissionTest
         Assert.Equal(3, Count("rocket"));
         Engine.Frames(998);
         Assert.Equal(0f, gg.rocket_rel);
+
+        // A wreck launches nothing.
+        gg.hp = 0;
+        int flying = Count("rocket");
+        Input.SetMouseButton(1, true);
+        Engine.Frame();
+        Input.SetMouseButton(1, false);
+        Assert.Equal(flying, Count("rocket"));
     }
 
     [Fact]
