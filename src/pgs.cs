@@ -7,6 +7,7 @@
  * after that animation has ticked five times. Other scripts read the pressed flag, which stays
  * true only for the Update in which the click happened.
  */
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -397,25 +398,25 @@ public class pgs : MonoBehaviour {
 			// z_load_from_string reads them. The GUI styles are refreshed too, so inspector edits
 			// show at once.
 			save_string = string.Empty;
-			save_string = save_string + ImageSettings.base_size.x + "*";
-			save_string = save_string + ImageSettings.base_size.y + "*";
-		    save_string = save_string + ImageSettings.offset.x + "*";
-		    save_string = save_string + ImageSettings.offset.y + "*";
+			save_string = save_string + ImageSettings.base_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + ImageSettings.base_size.y.ToString(CultureInfo.InvariantCulture) + "*";
+		    save_string = save_string + ImageSettings.offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+		    save_string = save_string + ImageSettings.offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 			save_string = save_string + ImageSettings.screen_side + "*";
 		
-			save_string = save_string + TextSettings.color_text.r + "*";
-			save_string = save_string + TextSettings.color_text.g + "*";
-			save_string = save_string + TextSettings.color_text.b + "*";
-			save_string = save_string + TextSettings.color_text.a + "*";
+			save_string = save_string + TextSettings.color_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_text.a.ToString(CultureInfo.InvariantCulture) + "*";
 			save_string = save_string + TextSettings.size_text + "*";
 			save_string = save_string + TextSettings.text_alignment + "*";
-			save_string = save_string + TextSettings.text_offset.x + "*";
-			save_string = save_string + TextSettings.text_offset.y + "*";
+			save_string = save_string + TextSettings.text_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.text_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 		
-			save_string = save_string + TextSettings.color_shadow_text.r + "*";
-			save_string = save_string + TextSettings.color_shadow_text.g + "*";
-			save_string = save_string + TextSettings.color_shadow_text.b + "*";
-			save_string = save_string + TextSettings.color_shadow_text.a + "*";
+			save_string = save_string + TextSettings.color_shadow_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_shadow_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_shadow_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.color_shadow_text.a.ToString(CultureInfo.InvariantCulture) + "*";
 			save_string = save_string + StartEffect.rotate_effect + "*";
 			save_string = save_string + StartEffect.scale_effect + "*";
 			save_string = save_string + StartEffect.alpha_effect + "*";
@@ -423,10 +424,10 @@ public class pgs : MonoBehaviour {
 			save_string = save_string + StartEffect.twitching_effect + "*";
 			save_string = save_string + StartEffect.start_by_offset + "*";
 
-			save_string = save_string + ImageSettings.mask_size.x + "*";
-			save_string = save_string + ImageSettings.mask_size.y + "*";
-			save_string = save_string + TextSettings.shadow_offset.x + "*";
-			save_string = save_string + TextSettings.shadow_offset.y + "*";
+			save_string = save_string + ImageSettings.mask_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + ImageSettings.mask_size.y.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.shadow_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string = save_string + TextSettings.shadow_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 
 			font_base.font = TextSettings.font;
 			font_base.alignment = TextSettings.text_alignment;
@@ -597,10 +598,10 @@ public class pgs : MonoBehaviour {
 		}
 
 		// Sizes are rounded up to whole base units, so 300.4 loads as 301.
-		ImageSettings.base_size.x = Mathf.Ceil(float.Parse (loaded_string[0]));
-		ImageSettings.base_size.y = Mathf.Ceil(float.Parse (loaded_string[1]));
-		ImageSettings.offset.x = float.Parse (loaded_string[2]);
-		ImageSettings.offset.y = float.Parse (loaded_string[3]);
+		ImageSettings.base_size.x = Mathf.Ceil(float.Parse (loaded_string[0], CultureInfo.InvariantCulture));
+		ImageSettings.base_size.y = Mathf.Ceil(float.Parse (loaded_string[1], CultureInfo.InvariantCulture));
+		ImageSettings.offset.x = float.Parse (loaded_string[2], CultureInfo.InvariantCulture);
+		ImageSettings.offset.y = float.Parse (loaded_string[3], CultureInfo.InvariantCulture);
 		// Matches the names TextAnchor.ToString writes into the save string; an unrecognised name
 		// leaves the anchor unchanged.
 		if (loaded_string[4] == "MiddleCenter")
@@ -622,11 +623,11 @@ public class pgs : MonoBehaviour {
 		if (loaded_string[4] == "UpperRight")
 			ImageSettings.screen_side = TextAnchor.UpperRight;
 
-		TextSettings.color_text.r = float.Parse(loaded_string[5]);
-		TextSettings.color_text.g = float.Parse(loaded_string[6]);
-		TextSettings.color_text.b = float.Parse(loaded_string[7]);
-		TextSettings.color_text.a = float.Parse(loaded_string[8]);
-		TextSettings.size_text = (int)float.Parse(loaded_string[9]);
+		TextSettings.color_text.r = float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
+		TextSettings.color_text.g = float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
+		TextSettings.color_text.b = float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
+		TextSettings.color_text.a = float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
+		TextSettings.size_text = (int)float.Parse(loaded_string[9], CultureInfo.InvariantCulture);
 
 		if (loaded_string[10] == "MiddleCenter")
 			TextSettings.text_alignment = TextAnchor.MiddleCenter;
@@ -647,13 +648,13 @@ public class pgs : MonoBehaviour {
 		if (loaded_string[10] == "UpperRight")
 			TextSettings.text_alignment = TextAnchor.UpperRight;
 
-		TextSettings.text_offset.x = float.Parse(loaded_string[11]);
-		TextSettings.text_offset.y = float.Parse(loaded_string[12]);
+		TextSettings.text_offset.x = float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
+		TextSettings.text_offset.y = float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
 
-		TextSettings.color_shadow_text.r = float.Parse(loaded_string[13]);
-		TextSettings.color_shadow_text.g = float.Parse(loaded_string[14]);
-		TextSettings.color_shadow_text.b = float.Parse(loaded_string[15]);
-		TextSettings.color_shadow_text.a = float.Parse(loaded_string[16]);
+		TextSettings.color_shadow_text.r = float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
+		TextSettings.color_shadow_text.g = float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
+		TextSettings.color_shadow_text.b = float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
+		TextSettings.color_shadow_text.a = float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
 
 		// Every flag is cleared first, then set only for an exact "True", which is how
 		// bool.ToString writes it.
@@ -680,11 +681,11 @@ public class pgs : MonoBehaviour {
 			if (ImageSettings.vertical_number == 0) step = -2;
 		}
 
-		ImageSettings.mask_size.x = float.Parse (loaded_string [23]);
-		ImageSettings.mask_size.y = float.Parse (loaded_string [24]);
+		ImageSettings.mask_size.x = float.Parse (loaded_string [23], CultureInfo.InvariantCulture);
+		ImageSettings.mask_size.y = float.Parse (loaded_string [24], CultureInfo.InvariantCulture);
 
-		TextSettings.shadow_offset.x = float.Parse (loaded_string [25]);
-		TextSettings.shadow_offset.y = float.Parse (loaded_string [26]);
+		TextSettings.shadow_offset.x = float.Parse (loaded_string [25], CultureInfo.InvariantCulture);
+		TextSettings.shadow_offset.y = float.Parse (loaded_string [26], CultureInfo.InvariantCulture);
 		
 		// Recording the loaded anchor stops the anchor-change reset in z_button_process from
 		// wiping the loaded offset.

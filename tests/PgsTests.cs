@@ -26,6 +26,14 @@ public class PgsTests : EngineTest
         return pgs;
     }
 
+    static void InCommaLocale(Action act)
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { act(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
+
     static GUIDrawn Image() => GUI.drawn.Single(d => d.texture != null);
     static void AssertRect(float x, float y, float w, float h, Rect r)
     {
@@ -37,7 +45,8 @@ public class PgsTests : EngineTest
     {
         var pgs = Pgs(Save(), "PLAY");
         pgs.TextSettings.text = new[] { "line1", "line2" };
-        Engine.Frames(5);
+        // The layout was saved with dot decimals; a player whose locale writes commas reads it alike.
+        InCommaLocale(() => Engine.Frames(5));
         AssertRect(505, 315, 270, 90, Image().rect);
         Assert.Same(Image1, Image().texture);
         var labels = GUI.drawn.Where(d => d.text != null).ToList();
@@ -189,6 +198,9 @@ public class PgsTests : EngineTest
         AssertRect(moved.x, moved.y, moved.width, moved.height, GUI.drawn.Single(d => d.texture != null && d != GUI.drawn.First(e => e.texture != null)).rect);
         Assert.Equal(pgs.save_string, copy.save_string);
         Assert.Equal(27, copy.save_string.Count(c => c == '*'));
+        // An editor with a comma locale still writes dot decimals.
+        InCommaLocale(() => Engine.Frame());
+        Assert.Contains("*1*0.5*0.25*1*", pgs.save_string);
     }
 
     [Fact]
