@@ -595,8 +595,8 @@ public class rocket_s : MonoBehaviour
 				else
 				{
 					// The index comes from Ceil(Random.value * Length) - 1; with 4 enemies and
-					// 0.6, Ceil(2.4) = 3 and the index is 2.
-					my_target = all_enemy[(int)(Mathf.Ceil(UnityEngine.Random.value * all_enemy.Length) - 1)];
+					// 0.6, Ceil(2.4) = 3 and the index is 2. A value of exactly 0 takes index 0.
+					my_target = all_enemy[(int)Mathf.Clamp(Mathf.Ceil(UnityEngine.Random.value * all_enemy.Length) - 1, 0, all_enemy.Length - 1)];
 				}
 			}
 		}
