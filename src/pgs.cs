@@ -12,7 +12,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class pgs : MonoBehaviour {
-	public c1 ImageSettings = new c1();
+	public image_settings ImageSettings = new image_settings();
 	/// <summary>
 	/// Loop counter shared by z_button_process and z_load_from_string, so neither loop can run
 	/// inside the other.
@@ -64,7 +64,7 @@ public class pgs : MonoBehaviour {
 	bool y_to_top;		
 	bool y_to_bottom;	
 	
-	public c2 TextSettings = new c2();
+	public text_settings TextSettings = new text_settings();
 	[HideInInspector]
 	public GUIStyle font_shadow;
 	[HideInInspector]
@@ -108,7 +108,7 @@ public class pgs : MonoBehaviour {
 	[HideInInspector]
 	public int draw = 0;
 	
-	public c3 StartEffect = new c3();
+	public effect_settings StartEffect = new effect_settings();
 	
 	[Header("The Save String")]
 	public string save_string;

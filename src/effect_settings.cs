@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class c3
+public class effect_settings
 {
     public bool rotate_effect;
     public bool scale_effect;
@@ -14,7 +14,7 @@ public class c3
     public bool twitching_effect;
     public bool start_by_offset;
 
-    public c3()
+    public effect_settings()
     {
     }
 }

@@ -6,7 +6,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class c2
+public class text_settings
 {
     public string one_string;
     public string[] text;
@@ -22,7 +22,7 @@ public class c2
     /// By default the text is white, size 25 and centred, with an opaque black shadow shifted 2 by
     /// 2.
     /// </summary>
-    public c2()
+    public text_settings()
     {
         color_text = new Color(1, 1, 1, 1);
         color_shadow_text = new Color(0, 0, 0, 1);

@@ -6,7 +6,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class c1
+public class image_settings
 {
     public Texture2D image1;
     public Texture2D image2;
@@ -23,7 +23,7 @@ public class c1
     /// <summary>
     /// By default it is anchored at the centre, acts as a button and uses a full 1 by 1 mask.
     /// </summary>
-    public c1()
+    public image_settings()
     {
         screen_side = TextAnchor.MiddleCenter;
         button = true;
