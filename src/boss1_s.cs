@@ -137,12 +137,12 @@ public class boss1_s: MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        this.my_anim = ((Animation)(this.mesh.GetComponent(typeof(Animation))));
+        this.my_anim = (Animation)this.mesh.GetComponent(typeof(Animation));
         this.my_anim.AddClip(this.anim1, "anim1");
         this.my_anim.AddClip(this.anim2, "anim2");
         this.my_anim.AddClip(this.anim3, "anim3");
         this.my_anim.AddClip(this.anim4, "anim4");
-        this.my_anim2 = ((Animation)(this.mesh2.GetComponent(typeof(Animation))));
+        this.my_anim2 = (Animation)this.mesh2.GetComponent(typeof(Animation));
         this.my_anim2.AddClip(this.anim1, "anim1");
         this.my_anim2.AddClip(this.anim2, "anim2");
         this.my_anim2.AddClip(this.anim3, "anim3");
@@ -157,14 +157,14 @@ public class boss1_s: MonoBehaviour
         // gg is looked up by name once. Aiming, the charge columns, contact checks and damage
         // messages all depend on it.
         this.gg = GameObject.Find("gg");
-        this.eff1_rend = ((ParticleEmitter)(GameObject.Find("boss1_eff1").GetComponent(typeof(ParticleEmitter))));
-        this.eff2_rend = ((ParticleEmitter)(GameObject.Find("boss1_eff2").GetComponent(typeof(ParticleEmitter))));
+        this.eff1_rend = (ParticleEmitter)GameObject.Find("boss1_eff1").GetComponent(typeof(ParticleEmitter));
+        this.eff2_rend = (ParticleEmitter)GameObject.Find("boss1_eff2").GetComponent(typeof(ParticleEmitter));
         this.start_coord = this.transform.position;
-        this.my_rend = ((Renderer)(this.mesh_textured.GetComponent(typeof(Renderer))));
+        this.my_rend = (Renderer)this.mesh_textured.GetComponent(typeof(Renderer));
         // Keeps the textured mesh's texture so the hit flash, which sets mainTexture to null, can
         // restore it.
         this.my_texture = this.my_rend.material.mainTexture;
-        this.second_rend = ((Renderer)(this.second_mesh.GetComponent(typeof(Renderer))));
+        this.second_rend = (Renderer)this.second_mesh.GetComponent(typeof(Renderer));
         this.sound = PlayerPrefs.GetInt("sound");
     }
 
@@ -172,28 +172,27 @@ public class boss1_s: MonoBehaviour
     {
         if (this.hp <= 0)
         {
-            if (this.one_anim        == 0)
+            if (this.one_anim == 0)
             {
-                this.one_anim       = 1;
-                this.curr_anim       = "anim4";
-                this.my_anim.CrossFade(this.curr_anim        , 0F);
-                this.my_anim2.CrossFade(this.curr_anim        , 0F);
+                this.one_anim = 1;
+                this.curr_anim = "anim4";
+                this.my_anim.CrossFade(this.curr_anim, 0F);
+                this.my_anim2.CrossFade(this.curr_anim, 0F);
             }
             this.rel_exp++;
             // Eight explosions, at death ticks 1, 20, 30, 50, 80, 100, 120 and 140.
-            if (((((    this.rel_exp        == 1 || this.rel_exp        == 20) || this.rel_exp        == 30)                || this.rel_exp        == 50) || this.rel_exp        == 80)                || this.rel_exp        == 100 || this.rel_exp        == 120 || this.rel_exp        == 140)
+            if (this.rel_exp == 1 || this.rel_exp == 20 || this.rel_exp == 30 || this.rel_exp == 50 || this.rel_exp == 80 || this.rel_exp == 100 || this.rel_exp == 120 || this.rel_exp == 140)
             {
-                GameObject tt = default(GameObject);
                 // Each explosion spawns at the boss position minus (5, 0, 5) and is then shifted
                 // by 0 to 10 on x and z, so it lands within 5 units of the boss on both axes. For
                 // example, random values 0.3 and 0.8 give an offset of (-2, 0, 3).
-                tt = ((GameObject)(GameObject.Instantiate(this.red_exp, this.transform.position            - new Vector3(5F, 0, 5F), Quaternion.identity)));
-                tt.transform.position       = tt.transform.position                    + new Vector3(UnityEngine.Random.value * 10, 0, UnityEngine.Random.value * 10);
+                GameObject my_exp = GameObject.Instantiate(this.red_exp, this.transform.position - new Vector3(5F, 0, 5F), Quaternion.identity);
+                my_exp.transform.position = my_exp.transform.position + new Vector3(UnityEngine.Random.value * 10, 0, UnityEngine.Random.value * 10);
             }
             // Tick 300 clears the tag. The boss object itself is not destroyed in this branch.
-            if (this.rel_exp        == 300)
+            if (this.rel_exp == 300)
             {
-                this.gameObject.tag       = "Untagged";
+                this.gameObject.tag = "Untagged";
             }
         }
         else
@@ -204,46 +203,45 @@ public class boss1_s: MonoBehaviour
             if (this.rel < 400)
             {
                 this.eff1_rend.emit = true;
-                this.curr_anim       = "anim1";
-                Vector3 tmp5 = this.transform.position;
-                tmp5.z = this.transform.position.z - 0.05F;
-                this.transform.position        = tmp5;
+                this.curr_anim = "anim1";
+                Vector3 pos = this.transform.position;
+                pos.z = this.transform.position.z - 0.05F;
+                this.transform.position = pos;
             }
             // Ticks 401 to 499: holds still, plays anim3, and turns eff1 off.
             if (this.rel > 400 && this.rel < 500)
             {
                 this.eff1_rend.emit = false;
-                this.curr_anim       = "anim3";
+                this.curr_anim = "anim3";
             }
             if (this.rel > 500 && this.rel < 700)
             {
                 this.eff2_rend.emit = true;
-                this.curr_anim       = "anim2";
+                this.curr_anim = "anim2";
                 // Gives the fraction of the current anim2 loop: time divided by length, modulo 1.
                 // For example, time 3.65 s on a 1 s clip gives 0.65, which is inside the 0.6 to
                 // 0.7 window.
-                this.curr_time        = ((this.my_anim["anim2"].time        / this.my_anim["anim2"].length        ) % 1);
-                if (this.curr_time        > 0.6F && this.curr_time        < 0.7F && this.bullet_rel        == 0)
+                this.curr_time = (this.my_anim["anim2"].time / this.my_anim["anim2"].length) % 1;
+                if (this.curr_time > 0.6F && this.curr_time < 0.7F && this.bullet_rel == 0)
                 {
                     // The window spans several ticks, so the 50-tick cooldown allows a single
                     // volley per pass.
-                    this.bullet_rel       = 50;
-                    if (this.sound            == 1)
+                    this.bullet_rel = 50;
+                    if (this.sound == 1)
                     {
-                        GameObject.Instantiate(this.sound_shot        , this.transform.position        , Quaternion.identity);
+                        GameObject.Instantiate(this.sound_shot, this.transform.position, Quaternion.identity);
                     }
-                    GameObject my_bullet = default(GameObject);
                     // Bullets spawn 4 units above the boss. change_dir gives each one its yaw
                     // offset of 0, 45 or -45 degrees.
-                    my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet            , this.transform.position            +                        new Vector3(0, 4, 0), Quaternion.identity)));
+                    GameObject my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                     my_bullet.SendMessage("change_dir", 0);
                     // Random.value lies in [0, 1], so this adds the two side bullets on nearly
                     // every volley.
                     if (UnityEngine.Random.value > 0)
                     {
-                        my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet            , this.transform.position                        + new Vector3(0, 4, 0), Quaternion.identity)));
+                        my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                         my_bullet.SendMessage("change_dir", 45);
-                        my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet            , this.transform.position                        + new Vector3(0, 4, 0), Quaternion.identity)));
+                        my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                         my_bullet.SendMessage("change_dir", -45);
                     }
                 }
@@ -253,36 +251,36 @@ public class boss1_s: MonoBehaviour
             // rot_speed/3 and tops out near 3.3.
             if (this.rel > 700 && this.rel < 1200)
             {
-                this.curr_anim       = "anim1";
+                this.curr_anim = "anim1";
                 this.eff1_rend.emit = true;
                 this.eff2_rend.emit = false;
-                this.transform.Rotate(0, this.rot_speed        , 0);
-                if (this.rot_speed        < 10)
+                this.transform.Rotate(0, this.rot_speed, 0);
+                if (this.rot_speed < 10)
                 {
-                    this.my_anim["anim1"].speed       = this.rot_speed                / 3;
-                    this.my_anim2["anim1"].speed        = this.rot_speed                / 3;
-                    this.rot_speed        += 0.05F;
+                    this.my_anim["anim1"].speed = this.rot_speed / 3;
+                    this.my_anim2["anim1"].speed = this.rot_speed / 3;
+                    this.rot_speed += 0.05F;
                 }
             }
             if (this.rel > 900 && this.rel < 1200)
             {
-                this.eff1_rend.emit       = false;
+                this.eff1_rend.emit = false;
                 this.rel2++;
-                // Worked toggle: from 0 the increment reaches 1 and a shot fires. If the reset
+                // Toggle: from 0 the increment reaches 1 and a shot fires. If the reset
                 // picks -1, the next tick only reaches 0 and no shot fires, and the tick after
                 // that fires. So shots come every tick or every other tick at random.
-                if (this.rel2        == 1)
+                if (this.rel2 == 1)
                 {
-                    this.rel2       = 0;
+                    this.rel2 = 0;
                     if (UnityEngine.Random.value > 0.5F)
                     {
-                        this.rel2       = -1;
+                        this.rel2 = -1;
                     }
-                    GameObject.Instantiate(this.bullet2            , this.transform.position            , this.transform.rotation);
+                    GameObject.Instantiate(this.bullet2, this.transform.position, this.transform.rotation);
                     // The shot sound plays for about half of these shots.
-                    if (this.sound            == 1 && UnityEngine.Random.value > 0.5F)
+                    if (this.sound == 1 && UnityEngine.Random.value > 0.5F)
                     {
-                        GameObject.Instantiate(this.sound_shot2        , this.transform.position        , Quaternion.identity);
+                        GameObject.Instantiate(this.sound_shot2, this.transform.position, Quaternion.identity);
                     }
                 }
             }
@@ -290,123 +288,122 @@ public class boss1_s: MonoBehaviour
             // about 1 in roughly 23 ticks), and the rotation eases toward yaw 0.
             if (this.rel > 1200 && this.rel < 1250)
             {
-                if (this.my_anim["anim1"].speed        > 1)
+                if (this.my_anim["anim1"].speed > 1)
                 {
-                    this.my_anim["anim1"].speed       = this.my_anim["anim1"].speed                - 0.1F;
-                    this.my_anim2["anim1"].speed        = this.my_anim2["anim1"].speed                - 0.1F;
+                    this.my_anim["anim1"].speed = this.my_anim["anim1"].speed - 0.1F;
+                    this.my_anim2["anim1"].speed = this.my_anim2["anim1"].speed - 0.1F;
                 }
-                this.transform.rotation        = Quaternion.Lerp(this.transform.rotation        , Quaternion.Euler(0, 0, 0), 0.05F);
+                this.transform.rotation = Quaternion.Lerp(this.transform.rotation, Quaternion.Euler(0, 0, 0), 0.05F);
             }
             // Ticks 1251 to 1599: turns toward yaw 180 and backs off along +z at 0.1 per tick,
             // about 35 units.
             if (this.rel > 1250 && this.rel < 1600)
             {
-                this.transform.rotation        = Quaternion.Lerp(this.transform.rotation        , Quaternion.Euler(0, 180, 0), 0.05F);
-                Vector3 tmp6 = this.transform.position;
-                tmp6.z = this.transform.position.z + 0.1F;
-                this.transform.position        = tmp6;
+                this.transform.rotation = Quaternion.Lerp(this.transform.rotation, Quaternion.Euler(0, 180, 0), 0.05F);
+                Vector3 pos = this.transform.position;
+                pos.z = this.transform.position.z + 0.1F;
+                this.transform.position = pos;
             }
             // Tick 1600 lines the boss up with gg's x position before the charge.
-            if (this.rel        == 1600)
+            if (this.rel == 1600)
             {
-                Vector3 tmp7 = this.transform.position;
-                tmp7.x = this.gg.transform.position.x;
-                this.transform.position        = tmp7;
-                if (this.sound            == 1)
+                Vector3 pos = this.transform.position;
+                pos.x = this.gg.transform.position.x;
+                this.transform.position = pos;
+                if (this.sound == 1)
                 {
-                    GameObject.Instantiate(this.sound_rush        , this.transform.position        , Quaternion.identity);
+                    GameObject.Instantiate(this.sound_rush, this.transform.position, Quaternion.identity);
                 }
             }
             // Ticks 1601 to 1699: charges toward -z at 1.5 per tick, about 148 units over 99
             // ticks, with anim1 at speed 3.
             if (this.rel > 1600 && this.rel < 1700)
             {
-                this.transform.rotation        = Quaternion.Euler(0, 0, 0);
-                Vector3 tmp8 = this.transform.position;
-                tmp8.z = this.transform.position.z - 1.5F;
-                this.transform.position        = tmp8;
-                this.my_anim["anim1"].speed        = 3;
-                this.my_anim2["anim1"].speed        = 3;
+                this.transform.rotation = Quaternion.Euler(0, 0, 0);
+                Vector3 pos = this.transform.position;
+                pos.z = this.transform.position.z - 1.5F;
+                this.transform.position = pos;
+                this.my_anim["anim1"].speed = 3;
+                this.my_anim2["anim1"].speed = 3;
             }
             // Tick 1700 re-aligns x with gg for the return pass.
-            if (this.rel        == 1700)
+            if (this.rel == 1700)
             {
-                Vector3 tmp9 = this.transform.position;
-                tmp9.x = this.gg.transform.position.x;
-                this.transform.position        = tmp9;
+                Vector3 pos = this.transform.position;
+                pos.x = this.gg.transform.position.x;
+                this.transform.position = pos;
             }
-            if (this.rel        == 1750 && this.sound        == 1)
+            if (this.rel == 1750 && this.sound == 1)
             {
-                GameObject.Instantiate(this.sound_rush        , this.transform.position        , Quaternion.identity);
+                GameObject.Instantiate(this.sound_rush, this.transform.position, Quaternion.identity);
             }
             // From tick 1701 until the reset at 2000, the boss faces yaw 180 and moves toward +z
             // at 1.5 per tick.
             if (this.rel > 1700)
             {
-                this.transform.rotation        = Quaternion.Euler(0, 180, 0);
-                Vector3 tmp10 = this.transform.position;
-                tmp10.z = this.transform.position.z + 1.5F;
-                this.transform.position        = tmp10;
-                this.my_anim["anim1"].speed        = 3;
-                this.my_anim2["anim1"].speed        = 3;
+                this.transform.rotation = Quaternion.Euler(0, 180, 0);
+                Vector3 pos = this.transform.position;
+                pos.z = this.transform.position.z + 1.5F;
+                this.transform.position = pos;
+                this.my_anim["anim1"].speed = 3;
+                this.my_anim2["anim1"].speed = 3;
             }
             // Four three-way volleys, 10 ticks apart, during the return pass. Unlike the earlier
             // spread, these ignore animation timing and the cooldown.
-            if (this.rel        == 1950 || this.rel        == 1960 || this.rel        == 1970 || this.rel        == 1980)
+            if (this.rel == 1950 || this.rel == 1960 || this.rel == 1970 || this.rel == 1980)
             {
-                GameObject my_bullet = default(GameObject);
-                my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet        , this.transform.position            +                    new Vector3(0, 4, 0), Quaternion.identity)));
+                GameObject my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                 my_bullet.SendMessage("change_dir", 0);
-                my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet        , this.transform.position            + new Vector3(0, 4, 0), Quaternion.identity)));
+                my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                 my_bullet.SendMessage("change_dir", 45);
-                my_bullet = ((GameObject)(GameObject.Instantiate(this.bullet        , this.transform.position            + new Vector3(0, 4, 0), Quaternion.identity)));
+                my_bullet = GameObject.Instantiate(this.bullet, this.transform.position + new Vector3(0, 4, 0), Quaternion.identity);
                 my_bullet.SendMessage("change_dir", -45);
             }
             // End of cycle: resets spin, rotation, position and animation speed, so the next tick
             // starts again at rel 1.
-            if (this.rel        == 2000)
+            if (this.rel == 2000)
             {
-                this.rot_speed        = 0;
-                this.transform.rotation        = Quaternion.Euler(0, 0, 0);
-                this.transform.position        = this.start_coord        ;
-                this.my_anim["anim1"].speed        = 1;
-                this.my_anim2["anim1"].speed        = 1;
-                this.rel       = 0;
+                this.rot_speed = 0;
+                this.transform.rotation = Quaternion.Euler(0, 0, 0);
+                this.transform.position = this.start_coord;
+                this.my_anim["anim1"].speed = 1;
+                this.my_anim2["anim1"].speed = 1;
+                this.rel = 0;
             }
-            if (this.bullet_rel        > 0)
+            if (this.bullet_rel > 0)
             {
-                this.bullet_rel      --;
+                this.bullet_rel--;
             }
-            this.my_anim.CrossFade(this.curr_anim        , 0.4F);
-            this.my_anim2.CrossFade(this.curr_anim        , 0.4F);
-            if (this.hp        <= 0)
+            this.my_anim.CrossFade(this.curr_anim, 0.4F);
+            this.my_anim2.CrossFade(this.curr_anim, 0.4F);
+            if (this.hp <= 0)
             {
                 this.gg.SendMessage("quake", 0.5F);
                 UnityEngine.Object.Destroy(this.gameObject);
             }
             // Contact: within 3 units of gg, with the cooldown clear, sends quake 0.8 and
             // set_damage 10, then waits 50 ticks.
-            if (Vector3.Distance(this.transform.position        , this.gg.transform.position        ) < 3 && this.coll_rel        == 0)
+            if (Vector3.Distance(this.transform.position, this.gg.transform.position) < 3 && this.coll_rel == 0)
             {
-                this.coll_rel       = 50;
+                this.coll_rel = 50;
                 this.gg.SendMessage("quake", 0.8F);
                 this.gg.SendMessage("set_damage", 10);
             }
-            if (this.coll_rel        > 0)
+            if (this.coll_rel > 0)
             {
-                this.coll_rel      --;
+                this.coll_rel--;
             }
-            this.offset       += 0.1F;
-            this.second_rend.material.mainTextureOffset        = new Vector2(0, this.offset        );
+            this.offset += 0.1F;
+            this.second_rend.material.mainTextureOffset = new Vector2(0, this.offset);
         }
         // This runs in both the alive and the dead branch, so the flash from the hit that drops hp
         // to 0 still ends.
-        if (this.return_text        > 0)
+        if (this.return_text > 0)
         {
-            this.return_text      --;
-            if (this.return_text        == 0)
+            this.return_text--;
+            if (this.return_text == 0)
             {
-                this.my_rend.material.mainTexture        = this.my_texture        ;
+                this.my_rend.material.mainTexture = this.my_texture;
             }
         }
     }
@@ -418,11 +415,11 @@ public class boss1_s: MonoBehaviour
     /// </summary>
     public virtual void set_damage(float value)
     {
-        if (this.hp        > 0 && this.my_rend        != null)
+        if (this.hp > 0 && this.my_rend != null)
         {
-            this.return_text       = 2;
-            this.my_rend.material.mainTexture        = null;
-            this.hp       -= value         * 0.025F;
+            this.return_text = 2;
+            this.my_rend.material.mainTexture = null;
+            this.hp -= value * 0.025F;
         }
     }
 
@@ -432,6 +429,6 @@ public class boss1_s: MonoBehaviour
     /// </summary>
     public virtual void update_sound()
     {
-        this.sound        = PlayerPrefs.GetInt("sound")        ;
+        this.sound = PlayerPrefs.GetInt("sound");
     }
 }

@@ -30,13 +30,13 @@ public class boss2_bullet_s: MonoBehaviour
     public virtual void FixedUpdate()
     {
         // Scale is re-rolled every tick between 6 and 11.
-        this.scale       = 6 + UnityEngine.Random.value * 5;
-        this.mesh.transform.localScale        = new Vector3(this.scale        , this.scale        , this.scale        );
+        this.scale = 6 + UnityEngine.Random.value * 5;
+        this.mesh.transform.localScale = new Vector3(this.scale, this.scale, this.scale);
         this.mesh.transform.Rotate(10, 10, 10);
         // speed is in units per tick along local forward; set_speed replaces it.
-        this.transform.Translate(Vector3.forward        * this.speed        );
+        this.transform.Translate(Vector3.forward * this.speed);
         // Play area: x within ±25 and z from -23 to 20.
-        if (this.transform.position        .x < -25 || this.transform.position        .x > 25 ||      this.transform.position        .z > 20 || this.transform.position        .z < -23)
+        if (this.transform.position.x < -25 || this.transform.position.x > 25 || this.transform.position.z > 20 || this.transform.position.z < -23)
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
@@ -48,25 +48,25 @@ public class boss2_bullet_s: MonoBehaviour
     /// </summary>
     public virtual RaycastHit my_ray(Vector3 start_pos, Vector3 dir, float dist)
     {
-        RaycastHit curr_ray = default(RaycastHit);
-        Physics.Raycast(start_pos        , (((start_pos        + dir        ) - start_pos        )).normalized        , out curr_ray     , dist        );
+        RaycastHit curr_ray;
+        Physics.Raycast(start_pos, ((start_pos + dir) - start_pos).normalized, out curr_ray, dist);
         return curr_ray;
     }
 
     public virtual void OnTriggerEnter(Collider coll)
     {
-        if ((coll.name == "gg"))
+        if (coll.name == "gg")
         {
             this.gg.SendMessage("quake", 1);
             this.gg.SendMessage("set_damage", 5);
-            GameObject.Instantiate(this.bullet_exp        , this.transform.position        , Quaternion.identity);
+            GameObject.Instantiate(this.bullet_exp, this.transform.position, Quaternion.identity);
             UnityEngine.Object.Destroy(this.gameObject);
         }
     }
 
     public virtual void set_speed(float value)
     {
-        this.speed        = value        ;
+        this.speed = value;
     }
 
     public virtual void del()
@@ -79,7 +79,7 @@ public class boss2_bullet_s: MonoBehaviour
         this.gg = GameObject.Find("gg");
         // Aims from the current position at gg, then turns by value degrees about y. For example,
         // 45 and -45 produce the side bullets of a fan.
-        this.transform.rotation        = Quaternion.LookRotation(this.gg        .transform.position                - this.transform.position        );
-        this.transform.Rotate(0, value        , 0);
+        this.transform.rotation = Quaternion.LookRotation(this.gg.transform.position - this.transform.position);
+        this.transform.Rotate(0, value, 0);
     }
 }
