@@ -16,7 +16,7 @@ public class black_screen_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.pgs = ((pgs)(GetComponent("pgs")));
+		this.pgs = (pgs)GetComponent("pgs");
 	}
 
 	public virtual void FixedUpdate()

@@ -14,7 +14,7 @@ public class boss2_laser_s: MonoBehaviour
 
     public virtual void Start()
     {
-        this.rend = ((Renderer)(this.GetComponent(typeof(Renderer))));
+        this.rend = (Renderer)this.GetComponent(typeof(Renderer));
     }
 
     public virtual void FixedUpdate()

@@ -230,7 +230,7 @@ public class boss3_s : MonoBehaviour
 				rel3 == 120 ||
 				rel3 == 140)
 			{
-				GameObject pref = (GameObject)Instantiate(exp, transform.position, Quaternion.Euler(0, 0, 0));
+				GameObject pref = Instantiate(exp, transform.position, Quaternion.Euler(0, 0, 0));
 				pref.transform.position = pref.transform.position - new Vector3(10,0,10);
 				pref.transform.position = pref.transform.position + new Vector3(Random.value*20,0,Random.value*20);
 			}

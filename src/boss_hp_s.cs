@@ -23,20 +23,20 @@ public class boss_hp_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.pgs = ((pgs)(GetComponent("pgs")));
+		this.pgs = (pgs)GetComponent("pgs");
 		if (Application.loadedLevelName == "scene3")
 		{
-			this.boss1_s = ((boss1_s)(GameObject.Find("boss1").GetComponent("boss1_s")));
+			this.boss1_s = (boss1_s)GameObject.Find("boss1").GetComponent("boss1_s");
 			boss_number = 1;
 		}
 		if (Application.loadedLevelName == "scene6")
 		{
-			this.boss2_s = ((boss2_s)(GameObject.Find("boss2").GetComponent("boss2_s")));
+			this.boss2_s = (boss2_s)GameObject.Find("boss2").GetComponent("boss2_s");
 			boss_number = 2;
 		}
 		if (Application.loadedLevelName == "scene10")
 		{
-			this.boss3_s = ((boss3_s)(GameObject.Find("boss3").GetComponent("boss3_s")));
+			this.boss3_s = (boss3_s)GameObject.Find("boss3").GetComponent("boss3_s");
 			boss_number = 3;
 		}
 	}

@@ -101,7 +101,7 @@ public class electro_s : MonoBehaviour
 						enemy_arr[i].SendMessage("set_no_sound");
 					}
 
-					curr_lighting = (GameObject)Instantiate(lighting, transform.position, Quaternion.Euler(0, 0, 0));
+					curr_lighting = Instantiate(lighting, transform.position, Quaternion.Euler(0, 0, 0));
 					curr_lighting.transform.LookAt(enemy_arr[i].transform);
 					Vector3 scale = curr_lighting.transform.localScale;
 					// Bolt size follows distance: an enemy 10 units away gives z scale 2 and x

@@ -57,7 +57,7 @@ public class enemy10_s : MonoBehaviour
 			i = 0;
 			for(;i<10;i++)
 			{
-				GameObject pref = (GameObject)Instantiate(bullet, transform.position + new Vector3(0,3,0), Quaternion.Euler(0, 36*i, 0));
+				GameObject pref = Instantiate(bullet, transform.position + new Vector3(0,3,0), Quaternion.Euler(0, 36*i, 0));
 				// Each bullet is moved to gg's height so it travels in gg's plane.
 				pref.transform.position = new Vector3(pref.transform.position.x, gg.transform.position.y, pref.transform.position.z);
 			}

@@ -7,12 +7,12 @@
 using UnityEngine;
 
 public class enemy2_bullet_s : MonoBehaviour {
-    public GameObject mesh1 = default(GameObject);
-    public GameObject mesh2 = default(GameObject);
-    private GameObject gg = default(GameObject);
+    public GameObject mesh1;
+    public GameObject mesh2;
+    private GameObject gg;
     public float speed = 0;
     private RaycastHit coll_ray = new RaycastHit ();
-    public GameObject bullet_exp = default(GameObject);
+    public GameObject bullet_exp;
     
     public virtual void Start ()
     {

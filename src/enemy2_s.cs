@@ -10,17 +10,17 @@ using System;
 
 public class enemy2_s : MonoBehaviour {
 
-    public AnimationClip anim_walk = default(AnimationClip);
-    public AnimationClip anim_attack = default(AnimationClip);
+    public AnimationClip anim_walk;
+    public AnimationClip anim_attack;
     private Animation my_anim = default (Animation);
-    public GameObject mesh = default(GameObject);
-    public GameObject bullet = default(GameObject);
+    public GameObject mesh;
+    public GameObject bullet;
     /// <summary>
     /// Counts physics steps spent in attack mode and goes back to 0 when the enemy returns to
     /// walking.
     /// </summary>
     private int rel = 0;
-    private string curr_anim = default (string);
+    private string curr_anim;
     private Vector3 target = default (Vector3);
     /// <summary>
     /// z of the next walk target. It starts at 10 and drops by up to 10 after every attack, so the
@@ -30,7 +30,7 @@ public class enemy2_s : MonoBehaviour {
     private int mode = 1;
     // 1 - walk
     // 2 - attack
-    private gg_s gg_s = default(gg_s);
+    private gg_s gg_s;
     private float curr_time = 0;
     /// <summary>
     /// 100-step cooldowns that stop each shot from firing again while the clip phase stays inside
@@ -38,9 +38,9 @@ public class enemy2_s : MonoBehaviour {
     /// </summary>
     private int first_bullet_rel = 0;
     private int second_bullet_rel = 0;
-    public ParticleEmitter cast_eff = default(ParticleEmitter);
+    public ParticleEmitter cast_eff;
     private Texture my_texture = default (Texture);
-    public GameObject mesh_textured = default(GameObject);
+    public GameObject mesh_textured;
     private Renderer my_rend = default (Renderer);
     /// <summary>
     /// Physics steps left before the original texture is put back after a hit.
@@ -48,9 +48,9 @@ public class enemy2_s : MonoBehaviour {
     private int return_text = 0;
     
     public float hp = 0;
-    public GameObject end_exp = default(GameObject);
-    public GameObject sound_shot = default(GameObject);
-    public GameObject sound_exp = default(GameObject);
+    public GameObject end_exp;
+    public GameObject sound_shot;
+    public GameObject sound_exp;
 
     public virtual void Start ()
     {
@@ -103,7 +103,7 @@ public class enemy2_s : MonoBehaviour {
                 target.x = target.x + UnityEngine.Random.value * 30;
             }
         }
-        if ((bool)my_anim.IsPlaying("anim_attack"))
+        if (my_anim.IsPlaying("anim_attack"))
         {
             // Phase within the current loop, for example time 2.84 over length 2 gives 1.42 % 1 =
             // 0.42, which falls inside the first shot window.
@@ -111,20 +111,20 @@ public class enemy2_s : MonoBehaviour {
             if(curr_time > 0.4f && curr_time < 0.45f && first_bullet_rel == 0)
             {
                 first_bullet_rel = 100;
-                GameObject bullet_copy = (GameObject)Instantiate(bullet, transform.position, Quaternion.identity);
+                Instantiate(bullet, transform.position, Quaternion.identity);
                 if (this.gg_s.sound == 1)
                 {
-                    GameObject sound_copy = (GameObject)Instantiate(sound_shot, transform.position, Quaternion.identity);
+                    Instantiate(sound_shot, transform.position, Quaternion.identity);
                 }
             }
 
             if(curr_time > 0.55f && curr_time < 0.6f && second_bullet_rel == 0)
             {
                 second_bullet_rel = 100;
-                GameObject bullet_copy = (GameObject)Instantiate(bullet, transform.position, Quaternion.identity);
+                Instantiate(bullet, transform.position, Quaternion.identity);
                 if (this.gg_s.sound == 1)
                 {
-                    GameObject sound_copy = (GameObject)Instantiate(sound_shot, transform.position, Quaternion.identity);
+                    Instantiate(sound_shot, transform.position, Quaternion.identity);
                 }
             }
         }
@@ -156,7 +156,7 @@ public class enemy2_s : MonoBehaviour {
         if (hp <= 0)
         {
             this.gg_s.SendMessage("quake", 0.5f);
-            GameObject copy_exp = (GameObject)Instantiate(end_exp, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(end_exp, transform.position, Quaternion.Euler(0, 0, 0));
             Destroy(this.gameObject);
         }
         if (transform.position.z < -22)

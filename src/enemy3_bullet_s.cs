@@ -8,13 +8,13 @@ using UnityEngine;
 using System;
 
 public class enemy3_bullet_s : MonoBehaviour {
-    private gg_s gg_s = default(gg_s);
+    private gg_s gg_s;
     public float speed = 0;
     private RaycastHit coll_ray = new RaycastHit ();
-    public GameObject bullet_exp = default(GameObject);
+    public GameObject bullet_exp;
     public GameObject mesh = default (GameObject);
     private float scale = 0;
-    public GameObject sound_shot = default(GameObject);
+    public GameObject sound_shot;
 
     public virtual void Start ()
     {
@@ -22,7 +22,7 @@ public class enemy3_bullet_s : MonoBehaviour {
         transform.LookAt(this.gg_s.transform);
         if (this.gg_s.sound == 1)
         {
-            GameObject sound_copy = (GameObject)Instantiate(sound_shot, transform.position, Quaternion.identity);
+            Instantiate(sound_shot, transform.position, Quaternion.identity);
         }
     }
 

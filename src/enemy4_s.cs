@@ -17,10 +17,10 @@ public class enemy4_s : MonoBehaviour {
     private float pre_x = 0;
     public GameObject exp = default (GameObject);
     private Texture my_texture = default (Texture);
-    public GameObject mesh_textured = default(GameObject);
+    public GameObject mesh_textured;
     private Renderer my_rend = default (Renderer);
     private int return_text = 0;
-    public GameObject attack_obj = default(GameObject);
+    public GameObject attack_obj;
     private int bullet_rel = 0;
     private Animation my_anim = default (Animation);
     private int rel = 0;
@@ -28,7 +28,7 @@ public class enemy4_s : MonoBehaviour {
     private ParticleEmitter my_eff = default (ParticleEmitter);
     private GameObject gg = default (GameObject);
     public GameObject bullet = default (GameObject);
-    public GameObject sound_shot = default(GameObject);
+    public GameObject sound_shot;
     /// <summary>
     /// Sound flag cached from PlayerPrefs, where 1 means sounds play. It is read again by
     /// update_sound.
@@ -71,16 +71,16 @@ public class enemy4_s : MonoBehaviour {
         {
             if (sound == 1)
             {
-                GameObject sound_copy = (GameObject)Instantiate(sound_shot, transform.position, Quaternion.identity);
+                Instantiate(sound_shot, transform.position, Quaternion.identity);
             }
             for (i=0; i<10; i++)
             {
                 // 36 degrees times 10 shots covers the full circle. Each shot spawns 2 units up
                 // and is then moved to gg's height.
-                GameObject cc = (GameObject)Instantiate(bullet, transform.position + new Vector3(0, 2, 0), Quaternion.Euler(0, 36*i, 0));
-                Vector3 cc_pos = cc.transform.position;
-                cc_pos.y = gg.transform.position.y;
-                cc.transform.position = cc_pos;
+                GameObject bullet_copy = Instantiate(bullet, transform.position + new Vector3(0, 2, 0), Quaternion.Euler(0, 36*i, 0));
+                Vector3 bullet_pos = bullet_copy.transform.position;
+                bullet_pos.y = gg.transform.position.y;
+                bullet_copy.transform.position = bullet_pos;
             }
         }
         
@@ -89,21 +89,21 @@ public class enemy4_s : MonoBehaviour {
         {
             if (sound == 1)
             {
-                GameObject sound_copy = (GameObject)Instantiate(sound_shot, transform.position, Quaternion.identity);
+                Instantiate(sound_shot, transform.position, Quaternion.identity);
             }
             for (i=0; i<10; i++)
             {
-                GameObject cc = (GameObject)Instantiate(bullet, transform.position + new Vector3(0, 2, 0), Quaternion.Euler(0, 36*i, 0));
-                Vector3 cc_pos = cc.transform.position;
-                cc_pos.y = gg.transform.position.y;
-                cc.transform.position = cc_pos;
+                GameObject bullet_copy = Instantiate(bullet, transform.position + new Vector3(0, 2, 0), Quaternion.Euler(0, 36*i, 0));
+                Vector3 bullet_pos = bullet_copy.transform.position;
+                bullet_pos.y = gg.transform.position.y;
+                bullet_copy.transform.position = bullet_pos;
             }
             // Destroy takes effect at the end of the frame, so the explosion, attack_obj and the
             // distance check below still use this transform.
             Destroy(this.gameObject);
 
-            GameObject cc_copy = (GameObject)Instantiate(exp, transform.position, transform.rotation);
-            GameObject attack_obj_copy = (GameObject)Instantiate(attack_obj, transform.position, Quaternion.identity);
+            Instantiate(exp, transform.position, transform.rotation);
+            Instantiate(attack_obj, transform.position, Quaternion.identity);
             
             if (Vector3.Distance(transform.position, gg.transform.position) < 10)
             {
@@ -123,7 +123,7 @@ public class enemy4_s : MonoBehaviour {
             Destroy(this.gameObject);
             // As at step 800, the explosion is placed after Destroy has been queued and still uses
             // this transform.
-            GameObject cc = (GameObject)Instantiate(exp, transform.position, transform.rotation);
+            Instantiate(exp, transform.position, transform.rotation);
         }
 
         if (return_text > 0)

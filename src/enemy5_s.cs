@@ -14,24 +14,24 @@ public class enemy5_s : MonoBehaviour {
     public GameObject mesh = default (GameObject);
     public GameObject exp = default (GameObject);
     private Texture my_texture = default (Texture);
-    public GameObject mesh_textured = default(GameObject);
+    public GameObject mesh_textured;
     private Renderer my_rend = default (Renderer);
     private int return_text = 0;
     private Animation my_anim = default (Animation);
-    public AnimationClip anim_rush = default(AnimationClip);
-    public AnimationClip anim_cast = default(AnimationClip);
-    public AnimationClip anim_rise = default(AnimationClip);
+    public AnimationClip anim_rush;
+    public AnimationClip anim_cast;
+    public AnimationClip anim_rise;
     /// <summary>
     /// rel is a float so that rel/50 below gives a fractional clip speed.
     /// </summary>
     private float rel = 0;
-    private string curr_anim = default (string);
-    private GameObject gg = default(GameObject);
+    private string curr_anim;
+    private GameObject gg;
     private int rush_rel = 0;
     private int start_rush = 0;
-    public GameObject start_eff = default(GameObject);
-    public GameObject rush_eff = default(GameObject);
-    private ParticleEmitter rush_eff_rend = default(ParticleEmitter);
+    public GameObject start_eff;
+    public GameObject rush_eff;
+    private ParticleEmitter rush_eff_rend;
     private int rel2 = 0;
     private float dist = 0;
     /// <summary>
@@ -40,7 +40,7 @@ public class enemy5_s : MonoBehaviour {
     private int one_damage = 0;
 
     private int sound = 0;
-    public GameObject sound_rush = default(GameObject);
+    public GameObject sound_rush;
 
     public virtual void Start ()
     {
@@ -119,7 +119,7 @@ public class enemy5_s : MonoBehaviour {
                 if (sound == 1)
                 {
                     // The rush sound is spawned at the world origin, not at the enemy.
-                    GameObject sound_copy = (GameObject)Instantiate(sound_rush, Vector3.zero, Quaternion.identity);
+                    Instantiate(sound_rush, Vector3.zero, Quaternion.identity);
                 }
             }
             if (start_rush == 1)
@@ -153,7 +153,7 @@ public class enemy5_s : MonoBehaviour {
             if (this.hp <= 0)
             {
                 Destroy(this.gameObject);
-                GameObject cc = (GameObject)Instantiate(exp, transform.position, transform.rotation);
+                Instantiate(exp, transform.position, transform.rotation);
             }
 
             if (return_text > 0)

@@ -8,13 +8,13 @@ using UnityEngine;
 using System;
 
 public class enemy6_bullet_s : MonoBehaviour {
-    private gg_s gg_s = default(gg_s);
+    private gg_s gg_s;
     public float speed = 0;
     private RaycastHit coll_ray = new RaycastHit ();
-    public GameObject bullet_exp = default(GameObject);
+    public GameObject bullet_exp;
     public GameObject mesh = default (GameObject);
     private float scale = 0;
-    public GameObject sound_shot = default(GameObject);
+    public GameObject sound_shot;
     
     public virtual void Start ()
     {

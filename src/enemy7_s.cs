@@ -83,7 +83,7 @@ public class enemy7_s : MonoBehaviour
 				if (sound==1)
 				Instantiate(sound_shot,transform.position,Quaternion.identity);
 				
-				GameObject bullet2 = (GameObject)Instantiate(bullet,transform.position+new Vector3(0f,1.5f,0f),Quaternion.Euler(0,transform.rotation.eulerAngles.y,0));
+				GameObject bullet2 = Instantiate(bullet,transform.position+new Vector3(0f,1.5f,0f),Quaternion.Euler(0,transform.rotation.eulerAngles.y,0));
 				Vector3 bullet_pos = bullet2.transform.position;
 				// The bullet's y is set to the y of the object named gg, so the bullet flies level
 				// at that height.

@@ -17,7 +17,7 @@ public class gui_barrier_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.pgs = ((pgs)(GetComponent("pgs")));
+		this.pgs = (pgs)GetComponent("pgs");
 		lvl = PlayerPrefs.GetInt("svi_barrier");
 	}
 

@@ -17,7 +17,7 @@ public class pause_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.pgs = ((pgs)(GetComponent("pgs")));
+		this.pgs = (pgs)GetComponent("pgs");
 	}
 
 	public virtual void Update()

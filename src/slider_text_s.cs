@@ -633,7 +633,7 @@ public class slider_text_s : MonoBehaviour
 		color_text.g = UnityBuiltins.parseFloat(loaded_string[6]);
 		color_text.b = UnityBuiltins.parseFloat(loaded_string[7]);
 		color_text.a = UnityBuiltins.parseFloat(loaded_string[8]);
-		size_text = ((int)(UnityBuiltins.parseFloat(loaded_string[9])));
+		size_text = (int)UnityBuiltins.parseFloat(loaded_string[9]);
 		if (loaded_string[10] == "MiddleCenter")
 		{
 			text_alignment = TextAnchor.MiddleCenter;
