@@ -71,7 +71,7 @@ public class anim_back_s : MonoBehaviour
     {
         // A depth of 2000 draws the background behind GUI elements with lower depth.
         GUI.depth = 2000;
-        if ((UnityEngine.Object)image != (UnityEngine.Object)null)
+        if (image != null)
         {
             GUI.DrawTexture(
                 new Rect(0, 0, Screen.width, Screen.height),

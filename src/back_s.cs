@@ -9,7 +9,7 @@ public class back_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
     }
 
     public virtual void Update()

@@ -54,7 +54,7 @@ public class bonus_creater_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.pgs = ((pgs)this.GetComponent("pgs"));
+		this.pgs = (pgs)this.GetComponent("pgs");
 		// Read only once, so changing svi_scene_number later does not affect an instance that is
 		// already running.
 		scene_number = PlayerPrefs.GetInt("svi_scene_number");
@@ -66,7 +66,7 @@ public class bonus_creater_s : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		this.level(System.Convert.ToInt32(scene_number ));
+		this.level(scene_number);
 	}
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class bonus_creater_s : MonoBehaviour
 			rel++;
 			if (rel == 700)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 2000 || rel == 3000)
 			{
@@ -91,24 +91,24 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 4);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel == 3500)
 			{
-				Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			// The conditions are tested left to right, so the tag search starts only once rel
 			// passes 4200, and an enemy-free scene earlier than that does not count as cleared.
@@ -134,31 +134,31 @@ public class bonus_creater_s : MonoBehaviour
 			rel++;
 			if (rel == 2000)
 			{
-				Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 1000 || rel == 3000)
 			{
 				rand = Mathf.Ceil(Random.value * 4);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel == 3100)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel > 4100 && GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
 			{
@@ -183,27 +183,27 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 6);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 5)
 				{
-					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 6)
 				{
-					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			// There is no tick minimum here because rel never exceeds 1000. The level completes on
@@ -230,32 +230,32 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 6);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 5)
 				{
-					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 6)
 				{
-					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel == 3000)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel > 4300 && GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
 			{
@@ -279,40 +279,40 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 6);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 5)
 				{
-					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 6)
 				{
-					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel == 4700)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 6500)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 8000)
 			{
-				Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			// Reward for level 5 is 3000; across levels 1 to 9 the reward is 1000 plus 500 per
 			// level above the first.
@@ -338,19 +338,19 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 4);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
@@ -376,28 +376,28 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 4);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel == 1300)
 			{
-				Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 3700)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel > 5400 && GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
 			{
@@ -422,29 +422,29 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 4);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			rel++;
 			if (rel == 1700)
 			{
-				Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel == 2100)
 			{
-				Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+				Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 			}
 			if (rel > 6900 && GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
 			{
@@ -469,27 +469,27 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 6);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_turbo, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_turbo, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_rocket, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_rocket, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 3)
 				{
-					Object.Instantiate(this.bonus_weapon, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_weapon, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 4)
 				{
-					Object.Instantiate(this.bonus_armor, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_armor, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 5)
 				{
-					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 6)
 				{
-					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (rel > 7200 && GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)
@@ -514,11 +514,11 @@ public class bonus_creater_s : MonoBehaviour
 				rand = Mathf.Ceil(Random.value * 2);
 				if (rand == 1)
 				{
-					Object.Instantiate(this.bonus_laser, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_laser, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 				if (rand == 2)
 				{
-					Object.Instantiate(this.bonus_electro, new Vector3((float)4, (float)3, (float)20), this.bonus_laser.transform.rotation);
+					Object.Instantiate(this.bonus_electro, new Vector3(4, 3, 20), this.bonus_laser.transform.rotation);
 				}
 			}
 			if (GameObject.FindGameObjectsWithTag("tag_enemy").Length == 0 && one_complete == 0)

@@ -10,7 +10,7 @@ public class gui_repair_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         lvl = PlayerPrefs.GetInt("svi_repair");
     }
 

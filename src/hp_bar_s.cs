@@ -11,7 +11,7 @@ public class hp_bar_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         gg_s = (gg_s)(GameObject.Find("gg").GetComponent("gg_s") as gg_s);
     }
 

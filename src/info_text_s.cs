@@ -10,7 +10,7 @@ public class info_text_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
     }
 
     public virtual void FixedUpdate()

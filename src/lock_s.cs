@@ -10,10 +10,10 @@ public class lock_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         clear = PlayerPrefs.GetInt("svi_clear");
         if (clear >= number)
-            Destroy(((Component)this).gameObject);
+            Destroy(gameObject);
     }
 
     public virtual void Update()

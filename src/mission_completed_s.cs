@@ -10,12 +10,12 @@ public class mission_completed_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         sound = PlayerPrefs.GetInt("sound");
         if (sound == 1)
             Instantiate(
                 sound_completed,
-                ((Component)this).transform.position,
+                transform.position,
                 Quaternion.identity
             );
     }

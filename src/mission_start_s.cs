@@ -10,7 +10,7 @@ public class mission_start_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         number = PlayerPrefs.GetInt("svi_scene_number");
     }
 

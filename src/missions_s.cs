@@ -11,7 +11,7 @@ public class missions_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         sound = PlayerPrefs.GetInt("sound");
         clear = PlayerPrefs.GetInt("svi_clear");
     }
@@ -34,7 +34,7 @@ public class missions_s : MonoBehaviour
             one_sound = 1;
             Instantiate(
                 sound_fast,
-                ((Component)this).transform.position,
+                transform.position,
                 Quaternion.identity
             );
         }

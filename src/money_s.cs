@@ -16,7 +16,7 @@ public class money_s : MonoBehaviour
 
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         money = PlayerPrefs.GetFloat("svi_money");
     }
 

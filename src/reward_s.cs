@@ -11,7 +11,7 @@ public class reward_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
     }
 
     public virtual void Update()

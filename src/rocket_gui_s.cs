@@ -9,7 +9,7 @@ public class rocket_gui_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
+        pgs = (pgs)GetComponent("pgs");
         gg_s = (gg_s)(GameObject.Find("gg").GetComponent("gg_s") as gg_s);
     }
 

@@ -12,8 +12,8 @@ public class scaler_barrier_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        pgs = (pgs)((Component)this).GetComponent("pgs");
-        money_s = (money_s)(GameObject.Find("money").GetComponent("money_s"));
+        pgs = (pgs)GetComponent("pgs");
+        money_s = (money_s)GameObject.Find("money").GetComponent("money_s");
         lvl = PlayerPrefs.GetInt("svi_barrier");
         sound = PlayerPrefs.GetInt("sound");
     }
@@ -37,21 +37,21 @@ public class scaler_barrier_s : MonoBehaviour
                     if (sound == 1)
                         Instantiate(
                             sound_buy,
-                            ((Component)this).transform.position,
+                            transform.position,
                             Quaternion.identity
                         );
                 }
                 else if (sound == 1)
-                    Instantiate(sound_no, ((Component)this).transform.position, Quaternion.identity);
+                    Instantiate(sound_no, transform.position, Quaternion.identity);
             }
             else if (sound == 1)
-                Instantiate(sound_no, ((Component)this).transform.position, Quaternion.identity);
+                Instantiate(sound_no, transform.position, Quaternion.identity);
         // Sent every frame while the pgs scale is above 1, which keeps info_text showing this
         // description.
         if (!(this.pgs.scale <= 1))
             GameObject.Find("info_text").SendMessage(
                 "set_text",
-                (object)"Invincibility Barrier.\nUse 'KEY 1' for activation."
+                "Invincibility Barrier.\nUse 'KEY 1' for activation."
             );
     }
 

@@ -13,7 +13,7 @@ public class shop_reset_s : MonoBehaviour
     {
         print(RuntimeServices.op_Addition(
             "test code here ",
-            ((UnityEngine.Object)((Component)this).gameObject).name
+            gameObject.name
         ));
     }
 

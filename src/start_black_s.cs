@@ -21,7 +21,7 @@ public class start_black_s : MonoBehaviour
     {
         alpha -= 0.005f;
         if (!(alpha > 0))
-            Destroy(((Component)this).gameObject);
+            Destroy(gameObject);
     }
 
     public virtual void OnGUI()
