@@ -3,7 +3,6 @@
  * and shows life as the pgs text.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]

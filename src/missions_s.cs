@@ -3,7 +3,6 @@
  * opens the shop, and it plays a sound once when its pgs starts animating.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -24,7 +23,7 @@ public class missions_s : MonoBehaviour
         {
             PlayerPrefs.SetString(
                 "svi_load_level",
-                RuntimeServices.op_Addition("scene", number.ToString())
+                "scene" + number.ToString()
             );
             PlayerPrefs.SetInt("svi_scene_number", number);
             Application.LoadLevel("scene_shop");

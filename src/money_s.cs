@@ -4,7 +4,6 @@
  * then call update_money.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -37,29 +36,23 @@ public class money_s : MonoBehaviour
         i = 0;
         while (i < value2.Length)
         {
-            result = RuntimeServices.op_Addition(
-                result,
-                value2.Substring(value2.Length - 1 - i, 1)
-            );
+            result = result + value2.Substring(value2.Length - 1 - i, 1);
             num++;
             if (num == 3)
             {
                 num = 0;
                 if (value2.Length > 3 && value2.Length - 1 != i)
-                    result = RuntimeServices.op_Addition(result, ",");
+                    result = result + ",";
             }
             i++;
         }
         i = 0;
         while (i < result.Length)
         {
-            result2 = RuntimeServices.op_Addition(
-                result2,
-                result.Substring(result.Length - 1 - i, 1)
-            );
+            result2 = result2 + result.Substring(result.Length - 1 - i, 1);
             i++;
         }
-        result2 = RuntimeServices.op_Addition("$", result2);
+        result2 = "$" + result2;
         return result2;
     }
 

@@ -3,7 +3,6 @@
  * reward 500 shows "Reward: $500"; otherwise the text is empty.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -17,10 +16,7 @@ public class reward_s : MonoBehaviour
     public virtual void Update()
     {
         if (!(this.pgs.scale <= 1))
-            this.pgs.TextSettings.one_string = RuntimeServices.op_Addition(
-                "Reward: $",
-                reward
-            );
+            this.pgs.TextSettings.one_string = "Reward: $" + reward;
         else
             pgs.TextSettings.one_string = string.Empty;
     }

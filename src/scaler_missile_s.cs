@@ -4,7 +4,6 @@
  * sound setting picks a buy or refusal sound.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]

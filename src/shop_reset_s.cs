@@ -3,7 +3,6 @@
  * and the sound setting, then sets money to 100000 and reloads the shop scene.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -11,10 +10,7 @@ public class shop_reset_s : MonoBehaviour
 {
     public virtual void Start()
     {
-        print(RuntimeServices.op_Addition(
-            "test code here ",
-            gameObject.name
-        ));
+        print("test code here " + gameObject.name);
     }
 
     public virtual void Update()

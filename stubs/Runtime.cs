@@ -1,14 +1,5 @@
-// Stand-in for the two Boo / UnityScript runtime members the scripts call. Not those runtimes.
+// Stand-in for the one UnityScript runtime member the scripts call. Not that runtime.
 using System.Globalization;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        // UnityScript's + on two operands: string concatenation here.
-        public static string op_Addition(object a, object b) => string.Concat(a, b);
-    }
-}
 
 namespace UnityScript.Lang
 {
