@@ -33,10 +33,6 @@ public class button_close_s : MonoBehaviour
 
 	private int one_sound;
 
-	public button_close_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		// Start must run before Update, which reads pgs every frame without a null check.
@@ -82,10 +78,6 @@ public class button_close_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Quits the application when pressed.
@@ -100,10 +92,6 @@ public class button_exit_s : MonoBehaviour
 	private int sound;
 
 	private int one_sound;
-
-	public button_exit_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -123,10 +111,6 @@ public class button_exit_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Returns to the menu scene; it removes itself when already in that scene.
@@ -141,10 +125,6 @@ public class button_menu_s : MonoBehaviour
 	public GameObject sound_fast;
 
 	private int one_sound;
-
-	public button_menu_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -172,10 +152,6 @@ public class button_menu_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Opens the options panel and removes the base menu, the reverse of button_close_s.
@@ -192,10 +168,6 @@ public class button_options_s : MonoBehaviour
 	private int sound;
 
 	private int one_sound;
-
-	public button_options_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -217,10 +189,6 @@ public class button_options_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Starts play by loading the missions scene.
@@ -235,10 +203,6 @@ public class button_play_s : MonoBehaviour
 	public GameObject sound_fast;
 
 	private int one_sound;
-
-	public button_play_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -258,10 +222,6 @@ public class button_play_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Toggles the "music" preference between 0 and 1 and tells the music_controller object to reapply
@@ -279,10 +239,6 @@ public class button_music_s : MonoBehaviour
 	public GameObject sound_fast;
 
 	private int one_sound;
-
-	public button_music_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -326,10 +282,6 @@ public class button_music_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Switches between a 960 by 540 window and fullscreen at the desktop resolution, saving the choice
@@ -349,10 +301,6 @@ public class button_screen_s : MonoBehaviour
 	public GameObject sound_fast;
 
 	private int one_sound;
-
-	public button_screen_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -418,10 +366,6 @@ public class button_screen_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Toggles the "sound" preference and, during gameplay, tells every enemy and the gg object to
@@ -443,10 +387,6 @@ public class button_sound_s : MonoBehaviour
 	private GameObject[] all_enemy;
 
 	private int i;
-
-	public button_sound_s()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -497,10 +437,6 @@ public class button_sound_s : MonoBehaviour
 			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 /// <summary>
 /// Shows a fixed credits text, rewritten every frame.
@@ -510,10 +446,6 @@ public class music_by_s : MonoBehaviour
 {
 	private pgs pgs;
 
-	public music_by_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		pgs = (pgs)GetComponent("pgs");
@@ -522,10 +454,6 @@ public class music_by_s : MonoBehaviour
 	public virtual void Update()
 	{
 		pgs.TextSettings.one_string = "Music By:\nKevin MacLeod\nQuincas Moreira";
-	}
-
-	public virtual void Main()
-	{
 	}
 }
 /// <summary>
@@ -637,10 +565,6 @@ public class rocket_s : MonoBehaviour
 		// direction from start_pos.
 		Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out result, dist);
 		return result;
-	}
-
-	public virtual void Main()
-	{
 	}
 }
 /// <summary>
@@ -838,9 +762,5 @@ public class resolution_slider_s : MonoBehaviour
 		// The scale is set after drawing, so it does not affect the textures drawn above in this
 		// call.
 		GUIUtility.ScaleAroundPivot(new Vector2((float)Screen.height / font_size, (float)Screen.height / font_size), new Vector2(x + width / 2f, y - height / 2f));
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -9,10 +9,6 @@ using UnityEngine;
 [Serializable]
 public class anim_back_s : MonoBehaviour
 {
-    public anim_back_s()
-    {
-    }
-
     public virtual void Start()
     {
         scale = 1;
@@ -106,10 +102,6 @@ public class anim_back_s : MonoBehaviour
             )
         );
         GUI.DrawTexture(new Rect(x, y, width, height), round);
-    }
-
-    public void Main()
-    {
     }
 
     public Texture2D image;

@@ -18,9 +18,5 @@ public class back_s : MonoBehaviour
             Application.LoadLevel("scene_menu");
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 }

@@ -10,10 +10,6 @@ public class black_screen_s : MonoBehaviour
 	private pgs pgs;
 	private int rel;
 
-	public black_screen_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.pgs = (pgs)GetComponent("pgs");

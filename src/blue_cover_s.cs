@@ -14,8 +14,4 @@ public class blue_cover_s : MonoBehaviour
         my_rend = (Renderer)GetComponent(typeof(Renderer));
         my_rend.enabled = true;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -48,10 +48,6 @@ public class bonus_creater_s : MonoBehaviour
 	/// </summary>
 	private int one_complete;
 	public GameObject complete;
-	public bonus_creater_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.pgs = (pgs)this.GetComponent("pgs");
@@ -533,9 +529,4 @@ public class bonus_creater_s : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
-
 }

@@ -7,10 +7,6 @@ public class bonus_message_s : MonoBehaviour
 {
 	private pgs pgs;
 	private int rel;
-	public bonus_message_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}
@@ -30,9 +26,4 @@ public class bonus_message_s : MonoBehaviour
 		this.pgs = ((pgs)this.GetComponent("pgs"));
 		this.pgs.TextSettings.one_string = value;
 	}
-
-	public virtual void Main()
-	{
-	}
-
 }

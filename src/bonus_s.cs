@@ -11,10 +11,6 @@ public class bonus_s : MonoBehaviour
 	private GameObject gg;
 	public GameObject bonus_got;
 	public GameObject bonus_message;
-	public bonus_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		// An object named gg must exist at Start, because FixedUpdate reads its position every
@@ -71,9 +67,4 @@ public class bonus_s : MonoBehaviour
 			Object.Destroy(this.gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
-
 }

@@ -13,10 +13,6 @@ public class boss1_bullet_s : MonoBehaviour
 	public GameObject bullet_exp;
 	public GameObject mesh;
 	private float scale;
-	public boss1_bullet_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}
@@ -71,9 +67,4 @@ public class boss1_bullet_s : MonoBehaviour
 		transform.rotation = Quaternion.LookRotation(gg.transform.position - this.transform.position);
 		this.transform.Rotate(0, value, 0);
 	}
-
-	public virtual void Main()
-	{
-	}
-
 }

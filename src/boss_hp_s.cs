@@ -17,10 +17,6 @@ public class boss_hp_s : MonoBehaviour
 	private boss3_s boss3_s;
 	private int boss_number;
 
-	public boss_hp_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.pgs = (pgs)GetComponent("pgs");

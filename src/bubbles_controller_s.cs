@@ -28,8 +28,4 @@ public class bubbles_controller_s : MonoBehaviour
             Instantiate(bubbles, new Vector3(-15 + rand, 0.5f, 30), Quaternion.identity);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

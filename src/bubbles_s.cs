@@ -19,8 +19,4 @@ public class bubbles_s : MonoBehaviour
         transform.position = position;
         if (!(transform.position.z >= -10)) Destroy(gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

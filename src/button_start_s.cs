@@ -19,9 +19,5 @@ public class button_start_s : MonoBehaviour
             Application.LoadLevel(PlayerPrefs.GetString("svi_load_level"));
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 }

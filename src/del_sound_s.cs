@@ -22,8 +22,4 @@ public class del_sound_s : MonoBehaviour
         rel = rel + 1;
         if (rel == time) Destroy(gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -34,8 +34,4 @@ public class distort_wave_s : MonoBehaviour
             my_rend.material.SetFloat("_BumpAmt", distort_power);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -13,8 +13,4 @@ public class effect_settings
     public bool move_effect;
     public bool twitching_effect;
     public bool start_by_offset;
-
-    public effect_settings()
-    {
-    }
 }

@@ -161,8 +161,4 @@ public class electro_s : MonoBehaviour
 			coll = 1;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -30,8 +30,4 @@ public class game_reset_s : MonoBehaviour
             print("local memory is clear");
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -11,10 +11,6 @@ public class gui_barrier_s : MonoBehaviour
 	private pgs pgs;
 	public int lvl;
 
-	public gui_barrier_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.pgs = (pgs)GetComponent("pgs");

@@ -21,10 +21,6 @@ public class gui_repair_s : MonoBehaviour
             this.pgs.hide = 1;
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     public int lvl = 0;

@@ -47,10 +47,6 @@ public class gui_s : MonoBehaviour
         }
     }
 
-    public void Main()
-    {
-    }
-
     private float alpha_screen = 0;
 
     public Texture2D damage_screen;

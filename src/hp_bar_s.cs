@@ -30,10 +30,6 @@ public class hp_bar_s : MonoBehaviour
         this.pgs.TextSettings.one_string = life.ToString();
     }
 
-    public void Main()
-    {
-    }
-
     public Texture2D[] frames;
 
     public int curr_frame = 0;

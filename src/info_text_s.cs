@@ -28,10 +28,6 @@ public class info_text_s : MonoBehaviour
         text = value;
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     private string text = string.Empty;

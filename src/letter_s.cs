@@ -8,10 +8,6 @@ public class letter_s : MonoBehaviour
 {
 	private float angle;
 	private float rot;
-	public letter_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}
@@ -22,9 +18,4 @@ public class letter_s : MonoBehaviour
 		rot = Mathf.Cos(angle) * 20;
 		transform.rotation = Quaternion.Euler(rot, 0, 0);
 	}
-
-	public virtual void Main()
-	{
-	}
-
 }

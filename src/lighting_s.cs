@@ -32,8 +32,4 @@ public class lighting_s : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -20,10 +20,6 @@ public class lock_s : MonoBehaviour
     {
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     private int clear = 0;

@@ -22,8 +22,4 @@ public class menu_distort_s : MonoBehaviour
         offset = offset - 0.001f;
         my_rend.material.SetTextureOffset("_BumpMap", new Vector2(0f, offset));
     }
-
-    public virtual void Main()
-    {
-    }
 }

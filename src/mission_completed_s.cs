@@ -28,10 +28,6 @@ public class mission_completed_s : MonoBehaviour
             Instantiate(black, Vector3.zero, Quaternion.identity);
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     public GameObject black;

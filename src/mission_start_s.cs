@@ -44,10 +44,6 @@ public class mission_start_s : MonoBehaviour
             this.pgs.TextSettings.one_string = "Mission 10\nBoss: Overlord";
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     private int number = 0;

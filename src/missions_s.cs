@@ -39,10 +39,6 @@ public class missions_s : MonoBehaviour
         }
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     public int number = 0;

@@ -9,10 +9,6 @@ using UnityEngine;
 [Serializable]
 public class money_s : MonoBehaviour
 {
-    public money_s()
-    {
-    }
-
     public virtual void Start()
     {
         pgs = (pgs)GetComponent("pgs");
@@ -59,10 +55,6 @@ public class money_s : MonoBehaviour
     public virtual void update_money()
     {
         PlayerPrefs.SetFloat("svi_money", money);
-    }
-
-    public void Main()
-    {
     }
 
     private pgs pgs;

@@ -127,8 +127,4 @@ public class music_controller_s : MonoBehaviour
             music = 0;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -22,8 +22,4 @@ public class offset_texture_s : MonoBehaviour
         offset = offset + new Vector2(speed1, speed2);
         rend.material.mainTextureOffset = offset;
     }
-
-    public virtual void Main()
-    {
-    }
 }

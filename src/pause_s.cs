@@ -11,10 +11,6 @@ public class pause_s : MonoBehaviour
 	private pgs pgs;
 	public GameObject options_set;
 
-	public pause_s()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.pgs = (pgs)GetComponent("pgs");

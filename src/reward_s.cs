@@ -21,10 +21,6 @@ public class reward_s : MonoBehaviour
             pgs.TextSettings.one_string = string.Empty;
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     public int reward = 0;

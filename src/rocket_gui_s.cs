@@ -23,10 +23,6 @@ public class rocket_gui_s : MonoBehaviour
         this.pgs.alpha = 0.85f;
     }
 
-    public void Main()
-    {
-    }
-
     public Texture2D[] frames;
 
     public int curr_frame = 0;

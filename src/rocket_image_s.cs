@@ -37,10 +37,6 @@ public class rocket_image_s : MonoBehaviour
         pgs.alpha = 0.85f;
     }
 
-    public void Main()
-    {
-    }
-
     private pgs pgs;
 
     private gg_s gg_s;

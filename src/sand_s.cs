@@ -18,8 +18,4 @@ public class sand_s : MonoBehaviour
         offset = offset - 0.0005f;
         my_rend.material.mainTextureOffset = new Vector2(0f, offset);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -54,10 +54,6 @@ public class scaler_armor_s : MonoBehaviour
             );
     }
 
-    public void Main()
-    {
-    }
-
     public Texture2D[] images;
 
     private pgs pgs;

@@ -23,8 +23,4 @@ public class shop_reset_s : MonoBehaviour
             Application.LoadLevel("scene_shop");
         }
     }
-
-    public void Main()
-    {
-    }
 }

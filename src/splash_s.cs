@@ -45,10 +45,6 @@ public class splash_s : MonoBehaviour
         );
     }
 
-    public void Main()
-    {
-    }
-
     public Texture2D logo;
 
     public Texture2D black;

@@ -35,10 +35,6 @@ public class start_black_s : MonoBehaviour
         );
     }
 
-    public void Main()
-    {
-    }
-
     public Texture2D black;
 
     private float alpha;

@@ -26,8 +26,4 @@ public class submarine_anim_s : MonoBehaviour
         mesh1.transform.Rotate(0f, 0f, 5f);
         mesh2.transform.Rotate(0f, 0f, -10f);
     }
-
-    public virtual void Main()
-    {
-    }
 }

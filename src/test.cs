@@ -15,8 +15,4 @@ public class test : MonoBehaviour
     {
         if (pgs.pressed) print(UnityEngine.Random.value);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -18,8 +18,4 @@ public class tubes_s : MonoBehaviour
         position.z = transform.position.z - 0.01f;
         transform.position = position;
     }
-
-    public virtual void Main()
-    {
-    }
 }
