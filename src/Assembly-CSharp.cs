@@ -75,7 +75,7 @@ public class button_close_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -108,7 +108,7 @@ public class button_exit_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -133,7 +133,7 @@ public class button_menu_s : MonoBehaviour
 		if (Application.loadedLevelName == "scene_menu")
 		{
 			// Destroying in Start means Update never runs in the menu scene.
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -149,7 +149,7 @@ public class button_menu_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -186,7 +186,7 @@ public class button_options_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -219,7 +219,7 @@ public class button_play_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -279,7 +279,7 @@ public class button_music_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -311,12 +311,11 @@ public class button_screen_s : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (pgs.pressed)
 		{
 			// The branch uses Screen.fullScreen, not the saved value, so it follows the real
 			// window state even if the preference disagrees.
-			if (Screen.fullScreen == flag)
+			if (Screen.fullScreen)
 			{
 				Screen.SetResolution(960, 540, false);
 				value = 0;
@@ -363,7 +362,7 @@ public class button_screen_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -434,7 +433,7 @@ public class button_sound_s : MonoBehaviour
 		if (sound == 1 && pgs.start_anim == 1 && one_sound == 0)
 		{
 			one_sound = 1;
-			Instantiate(sound_fast, base.transform.position, Quaternion.identity);
+			Instantiate(sound_fast, transform.position, Quaternion.identity);
 		}
 	}
 }
@@ -503,13 +502,13 @@ public class rocket_s : MonoBehaviour
 			// straight before homing.
 			if (rel < 30)
 			{
-				base.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+				transform.rotation = Quaternion.Euler(0f, angle, 0f);
 			}
 			else if (my_target != null)
 			{
 				// Lerp by speed turns a fraction of the remaining angle each step; this fraction
 				// grows with speed, so turning tightens as the rocket speeds up.
-				base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.LookRotation(my_target.transform.position - base.transform.position), speed);
+				transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(my_target.transform.position - transform.position), speed);
 			}
 			else
 			{
@@ -533,34 +532,34 @@ public class rocket_s : MonoBehaviour
 			// Adding 0.005 per step takes about 40 steps to go from 0.1 to 0.3.
 			speed += 0.005f;
 		}
-		base.transform.Translate(Vector3.forward * speed);
+		transform.Translate(Vector3.forward * speed);
 		mesh.transform.Rotate(6f, 0f, 0f);
-		coll_ray = my_ray(base.transform.position, base.transform.forward, 2f);
+		coll_ray = my_ray(transform.position, transform.forward, 2f);
 		// A ray 2 units ahead hits any enemy, not only the target, and damages whatever it
 		// strikes.
 		if (coll_ray.collider != null && coll_ray.collider.tag == "tag_enemy")
 		{
 			coll_ray.collider.SendMessage("set_damage", power);
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 			// The explosion is destroyed 2 seconds after it spawns.
-			UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(exp, base.transform.position, base.transform.rotation), 2f);
+			UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(exp, transform.position, transform.rotation), 2f);
 		}
 		// The distance test covers a target the ray misses, for example one whose collider is off
 		// the flight line.
 		if (my_target != null)
 		{
-			if (Vector3.Distance(base.transform.position, my_target.transform.position) < 0.3f)
+			if (Vector3.Distance(transform.position, my_target.transform.position) < 0.3f)
 			{
 				my_target.SendMessage("set_damage", power);
-				UnityEngine.Object.Destroy(base.gameObject);
-				UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(exp, base.transform.position, base.transform.rotation), 2f);
+				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(exp, transform.position, transform.rotation), 2f);
 			}
 		}
 	}
 
 	public virtual RaycastHit my_ray(Vector3 start_pos, Vector3 dir, float dist)
 	{
-		RaycastHit result = default(RaycastHit);
+		RaycastHit result;
 		// (start_pos + dir - start_pos) reduces to dir, so the ray is cast along the normalized
 		// direction from start_pos.
 		Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out result, dist);
@@ -663,11 +662,11 @@ public class resolution_slider_s : MonoBehaviour
 		// x uses width from the previous frame, since width is only computed below, so on the
 		// first frame the track is not centered yet.
 		x = Screen.width / 2 - width / 2f;
-		y = (float)Screen.height * y_koeff;
+		y = Screen.height * y_koeff;
 		if (!vertical)
 		{
-			width = (float)Screen.height * width_koeff;
-			height = (float)Screen.height * height_koeff;
+			width = Screen.height * width_koeff;
+			height = Screen.height * height_koeff;
 			button_y = y;
 			button_width = width * 0.13f;
 			button_height = button_width;
@@ -679,8 +678,8 @@ public class resolution_slider_s : MonoBehaviour
 		}
 		else
 		{
-			width = (float)Screen.width * height_koeff;
-			height = (float)Screen.height * width_koeff;
+			width = Screen.width * height_koeff;
+			height = Screen.height * width_koeff;
 			button_x = x;
 			button_height = height * 0.13f;
 			button_width = button_height;
@@ -692,7 +691,7 @@ public class resolution_slider_s : MonoBehaviour
 		}
 		// Input.mousePosition has y up from the bottom while GUI rects have y down from the top,
 		// so y is flipped with Screen.height before testing the track.
-		if (Input.mousePosition.x > min_x && Input.mousePosition.x < max_x && (float)Screen.height - Input.mousePosition.y > y && (float)Screen.height - Input.mousePosition.y < y + height && Input.GetMouseButtonDown(0))
+		if (Input.mousePosition.x > min_x && Input.mousePosition.x < max_x && Screen.height - Input.mousePosition.y > y && Screen.height - Input.mousePosition.y < y + height && Input.GetMouseButtonDown(0))
 		{
 			me_enabled = 1;
 		}
@@ -717,7 +716,7 @@ public class resolution_slider_s : MonoBehaviour
 			}
 			else
 			{
-				mouse_y = (float)Screen.height - Input.mousePosition.y - button_height / 2f;
+				mouse_y = Screen.height - Input.mousePosition.y - button_height / 2f;
 				if (mouse_y < min_y)
 				{
 					mouse_y = min_y;
@@ -733,10 +732,9 @@ public class resolution_slider_s : MonoBehaviour
 		{
 			me_enabled = 0;
 		}
-		string text = null;
 		// The position is turned back into a fraction and rounded to two decimals by the "#.##"
 		// format, for example 0.456 becomes "0.46".
-		text = ((!vertical) ? ((button_x - min_x) / (max_x - button_width - min_x)).ToString("#.##") : ((button_y - min_y) / (max_y - button_height - min_y)).ToString("#.##"));
+		string text = !vertical ? ((button_x - min_x) / (max_x - button_width - min_x)).ToString("#.##") : ((button_y - min_y) / (max_y - button_height - min_y)).ToString("#.##");
 		// "#.##" prints zero as an empty string, so it is replaced with "0" before parsing.
 		if (text == string.Empty)
 		{
@@ -761,6 +759,6 @@ public class resolution_slider_s : MonoBehaviour
 		GUI.DrawTexture(new Rect(button_x, button_y, button_width, button_height), slide_button);
 		// The scale is set after drawing, so it does not affect the textures drawn above in this
 		// call.
-		GUIUtility.ScaleAroundPivot(new Vector2((float)Screen.height / font_size, (float)Screen.height / font_size), new Vector2(x + width / 2f, y - height / 2f));
+		GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(x + width / 2f, y - height / 2f));
 	}
 }
