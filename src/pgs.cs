@@ -535,20 +535,20 @@ public class pgs : MonoBehaviour {
 
 			// Geometric decay: angle_eff keeps 6/7 per tick, 1000 to 857 to 735, until it is at or
 			// below 0.1. scale_eff keeps 29/30, 2 to 1.933, until it is at or below 1.
-			if (angle_eff <= 0.1f == false)
+			if (angle_eff > 0.1f)
 				angle_eff -= (angle_eff - 0) / 7.0f;
 
-			if (scale_eff <= 1.0f == false)
+			if (scale_eff > 1.0f)
 				scale_eff -= (scale_eff -0) / 30.0f;
 
 			if (alpha_destroy == 0) {
 				// Fade-in adds 0.025 per tick, reaching 1 after 40 ticks.
-				if (alpha >= 1.0f == false) 	
+				if (alpha < 1.0f)
 					alpha += 0.025f;
 			} else {
 				// Fade-out removes 0.05 per tick over about 20 ticks, sliding 20 px per tick in
 				// the chosen direction. It destroys the object once alpha drops below zero.
-				if (alpha <= 0.0f == false) {
+				if (alpha > 0.0f) {
 					if (alpha_destroy == 2) end_offset.x -= 20;
 					if (alpha_destroy == 3) end_offset.x += 20;
 					if (alpha_destroy == 4) end_offset.y -= 20;
@@ -556,7 +556,7 @@ public class pgs : MonoBehaviour {
 
 					alpha -= 0.05f;
 
-					if (alpha >= 0.0f == false) Destroy(gameObject);
+					if (alpha < 0.0f) Destroy(gameObject);
 				}
 			}
 

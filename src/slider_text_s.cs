@@ -574,7 +574,7 @@ public class slider_text_s : MonoBehaviour
 	{
 		string str = null;
 		string one_char = null;
-		int i = default(int);
+		int i = 0;
 		for (cycle = 0; cycle < value.Length; cycle++)
 		{
 			one_char = value.Substring(cycle, 1);
