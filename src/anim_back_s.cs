@@ -40,17 +40,17 @@ public class anim_back_s : MonoBehaviour
             scale = 1.5f;
             alpha = 0;
         }
-        if (!(scale <= 1))
+        if (scale > 1)
         {
             scale -= 0.001f;
-            if (!(scale >= 1))
+            if (scale < 1)
                 scale = 1;
         }
-        if (!(alpha >= 1))
+        if (alpha < 1)
             alpha += 0.001f;
-        if (!(round_scale >= 10))
+        if (round_scale < 10)
             round_scale += 0.01f;
-        if (!(round_alpha <= 0))
+        if (round_alpha > 0)
             round_alpha -= 0.0001f;
         rel2++;
         if (rel2 == 400)

@@ -51,7 +51,7 @@ public class boss_hp_s : MonoBehaviour
 			}
 			else
 			{
-				if (!(this.boss1_s.hp > 0))
+				if (this.boss1_s.hp <= 0)
 				{
 					this.pgs.ImageSettings.image1 = frames[0];
 				}
@@ -69,7 +69,7 @@ public class boss_hp_s : MonoBehaviour
 			}
 			else
 			{
-				if (!(this.boss2_s.hp > 0))
+				if (this.boss2_s.hp <= 0)
 				{
 					this.pgs.ImageSettings.image1 = frames[0];
 				}
@@ -87,7 +87,7 @@ public class boss_hp_s : MonoBehaviour
 			}
 			else
 			{
-				if (!(this.boss3_s.hp > 0))
+				if (this.boss3_s.hp <= 0)
 				{
 					this.pgs.ImageSettings.image1 = frames[0];
 				}

@@ -17,6 +17,6 @@ public class bubbles_s : MonoBehaviour
         Vector3 position = transform.position;
         position.z = transform.position.z - 0.025f;
         transform.position = position;
-        if (!(transform.position.z >= -10)) Destroy(gameObject);
+        if (transform.position.z < -10) Destroy(gameObject);
     }
 }

@@ -73,7 +73,7 @@ public class electro_s : MonoBehaviour
 			{
 				for (j = 0; j < all_enemy.Length - 1; j++)
 				{
-					if (!(dist_arr[j] <= dist_arr[j + 1]))
+					if (dist_arr[j] > dist_arr[j + 1])
 					{
 						a = dist_arr[j];
 						dist_arr[j] = dist_arr[j + 1];

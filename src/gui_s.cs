@@ -31,13 +31,13 @@ public class gui_s : MonoBehaviour
             alpha_screen = 0.5f;
             pre_hp = gg_s.hp;
         }
-        if (!(alpha_screen <= 0))
+        if (alpha_screen > 0)
             alpha_screen -= 0.01f;
     }
 
     public virtual void OnGUI()
     {
-        if (!(alpha_screen <= 0))
+        if (alpha_screen > 0)
         {
             GUI.color = new Color(1, 1, 1, alpha_screen);
             GUI.DrawTexture(

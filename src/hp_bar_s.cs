@@ -20,7 +20,7 @@ public class hp_bar_s : MonoBehaviour
         // rounded up, so hp 22 gives frames[2]; frames therefore needs at least 12 entries.
         if (this.gg_s.hp == 100)
             this.pgs.ImageSettings.image1 = frames[11];
-        else if (!(this.gg_s.hp > 0))
+        else if (this.gg_s.hp <= 0)
             this.pgs.ImageSettings.image1 = frames[0];
         else
             this.pgs.ImageSettings.image1 = frames[

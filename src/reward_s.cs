@@ -15,7 +15,7 @@ public class reward_s : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(this.pgs.scale <= 1))
+        if (this.pgs.scale > 1)
             this.pgs.TextSettings.one_string = "Reward: $" + reward;
         else
             pgs.TextSettings.one_string = string.Empty;

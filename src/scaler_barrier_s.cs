@@ -27,7 +27,7 @@ public class scaler_barrier_s : MonoBehaviour
             {
                 // Money equal to cost is enough: with cost 500, money 800 drops to 300; at level 3
                 // or with too little money, nothing is bought and sound_no plays if sound is on.
-                if (!(this.money_s.money < cost))
+                if (this.money_s.money >= cost)
                 {
                     this.money_s.money = this.money_s.money - cost;
                     this.money_s.update_money();
@@ -47,7 +47,7 @@ public class scaler_barrier_s : MonoBehaviour
                 Instantiate(sound_no, transform.position, Quaternion.identity);
         // Sent every frame while the pgs scale is above 1, which keeps info_text showing this
         // description.
-        if (!(this.pgs.scale <= 1))
+        if (this.pgs.scale > 1)
             GameObject.Find("info_text").SendMessage(
                 "set_text",
                 "Invincibility Barrier.\nUse 'KEY 1' for activation."

@@ -271,7 +271,7 @@ public class slider_text_s : MonoBehaviour
 		// The hit test measures the distance from the panel centre against the masked half-size.
 		// While resize is set, the branch stays active during an editor drag even when the pointer
 		// leaves the box.
-		if ((!(coord_x >= half_width * mask_size.x) && coord_y < half_height * mask_size.y) || resize)
+		if ((coord_x < half_width * mask_size.x && coord_y < half_height * mask_size.y) || resize)
 		{
 			resize = false;
 			if (button)
@@ -533,15 +533,15 @@ public class slider_text_s : MonoBehaviour
 			{
 				draw++;
 			}
-			if (!(angle_eff <= 0.1f))
+			if (angle_eff > 0.1f)
 			{
 				angle_eff -= (angle_eff - 0) / 10;
 			}
-			if (!(scale_eff <= 1))
+			if (scale_eff > 1)
 			{
 				scale_eff -= (scale_eff - 0) / 30;
 			}
-			if (!(alpha >= 1))
+			if (alpha < 1)
 			{
 				alpha += 0.015f;
 			}
@@ -774,7 +774,7 @@ public class slider_text_s : MonoBehaviour
 		if (draw == 2)
 		{
 			GUI.depth = -1000;
-			if (!(alpha <= 0))
+			if (alpha > 0)
 			{
 				GUI.color = new Color(1, 1, 1, alpha);
 			}
@@ -782,11 +782,11 @@ public class slider_text_s : MonoBehaviour
 			{
 				GUIUtility.RotateAroundPivot(angle3, new Vector2(x + half_width, y + half_height));
 			}
-			if (!(angle_eff <= 0.1f))
+			if (angle_eff > 0.1f)
 			{
 				GUIUtility.RotateAroundPivot(-angle_eff, new Vector2(x + half_width, y + half_height));
 			}
-			if (!(scale_eff <= 1))
+			if (scale_eff > 1)
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(scale_eff, scale_eff), new Vector2(x + half_width, y + half_height));
 			}

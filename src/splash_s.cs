@@ -27,7 +27,7 @@ public class splash_s : MonoBehaviour
         if (rel > 250)
         {
             alpha += 0.01f;
-            if (!(alpha <= 1))
+            if (alpha > 1)
                 Application.LoadLevel("scene_menu");
         }
     }

@@ -20,7 +20,7 @@ public class start_black_s : MonoBehaviour
     public virtual void FixedUpdate()
     {
         alpha -= 0.005f;
-        if (!(alpha > 0))
+        if (alpha <= 0)
             Destroy(gameObject);
     }
 
