@@ -46,7 +46,7 @@ public class enemy2_bullet_s : MonoBehaviour {
         {
             gg.SendMessage("quake", 1);
             gg.SendMessage("set_damage", 5);
-            UnityEngine.GameObject bullet_exp_copy = (UnityEngine.GameObject)Instantiate(bullet_exp, transform.position, Quaternion.identity);
+            Instantiate(bullet_exp, transform.position, Quaternion.identity);
             Destroy(this.gameObject);
         }
     }

@@ -48,7 +48,7 @@ public class enemy3_bullet_s : MonoBehaviour {
         {
             this.gg_s.SendMessage("quake", 1);
             this.gg_s.SendMessage("set_damage", 5);
-            UnityEngine.GameObject bullet_exp_copy = (UnityEngine.GameObject)Instantiate(bullet_exp, transform.position, Quaternion.identity);
+            Instantiate(bullet_exp, transform.position, Quaternion.identity);
             Destroy(this.gameObject);
         }
     }

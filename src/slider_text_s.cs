@@ -305,7 +305,7 @@ public class slider_text_s : MonoBehaviour
 				{
 					// Dragging is refused for grid-placed panels, because the offset maths below
 					// does not account for the grid shift.
-					if ((vertical_number != 0 || horizontal_number != 0))
+					if (vertical_number != 0 || horizontal_number != 0)
 					{
 						print("Edit not allowed! Used horizontal or Vertical offset.");
 					}
@@ -790,7 +790,7 @@ public class slider_text_s : MonoBehaviour
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(scale_eff, scale_eff), new Vector2(x + half_width, y + half_height));
 			}
-			if ((button_image != null))
+			if (button_image != null)
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(scale, scale), new Vector2(x + half_width, y + half_height));
 				GUI.DrawTexture(new Rect(x + first_offset.x, y + first_offset.y, width, height), button_image);
@@ -820,7 +820,7 @@ public class slider_text_s : MonoBehaviour
 		base_size.y = height;
 		if (font == null)
 		{
-			font = ((Font)Resources.Load("arial_black"));
+			font = (Font)Resources.Load("arial_black");
 		}
 	}
 }
