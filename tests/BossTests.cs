@@ -1,4 +1,4 @@
-// Issue 7: the three bosses, their shots and lasers, and the boss hp bar.
+// The three bosses, their shots and lasers, and the boss hp bar.
 using System;
 using System.Collections.Generic;
 using System.Linq;

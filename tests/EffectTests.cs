@@ -1,4 +1,4 @@
-// Issue 8: explosions and debris, the red explosion, sound objects, bubbles and moving scenery.
+// Explosions and debris, the red explosion, sound objects, bubbles and moving scenery.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 6: the ten enemy kinds and their shots, each spawned as a copy of its prefab into a
+// The ten enemy kinds and their shots, each spawned as a copy of its prefab into a
 // mission scene holding gg.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 5: gg's items (barrier, bomb, repair), hits, shake and lives, bonuses and the HUD.
+// gg's items (barrier, bomb, repair), hits, shake and lives, bonuses and the HUD.
 using System.Linq;
 using UnityEngine;
 using Xunit;

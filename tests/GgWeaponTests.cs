@@ -1,4 +1,4 @@
-// Issue 5: gg's steering, gun, rockets, electro and laser bonuses.
+// gg's steering, gun, rockets, electro and laser bonuses.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 2's menu buttons: PLAY, OPTIONS, CLOSE, EXIT, MENU, back, the press rule and click sounds.
+// The menu buttons: PLAY, OPTIONS, CLOSE, EXIT, MENU, back, the press rule and click sounds.
 using System;
 using System.IO;
 using System.Reflection;

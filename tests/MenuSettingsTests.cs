@@ -1,4 +1,4 @@
-// Issue 3: the option switches (sound, music, screen), credits, first launch and wipe, the splash,
+// The option switches (sound, music, screen), credits, first launch and wipe, the splash,
 // the menu scenery and the test script.
 using System;
 using System.IO;

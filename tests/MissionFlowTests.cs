@@ -1,4 +1,4 @@
-// Issue 4: mission select, money, the shop's upgrades, reward label, start and wipe, the mission
+// Mission select, money, the shop's upgrades, reward label, start and wipe, the mission
 // title, the enemy timeline, the bonus schedule and mission complete, mission end and pause.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 3: the pgs button (layout from its save string, drawing, hover, start effects, fade-out,
+// The pgs button (layout from its save string, drawing, hover, start effects, fade-out,
 // editor layout), the slider_text_s panel and the resolution slider with its label.
 using System;
 using System.IO;
