@@ -28,15 +28,15 @@ public class money_s : MonoBehaviour
         string value2 = value.ToString();
         string result = string.Empty;
         string result2 = string.Empty;
-        int num = 0;
+        int group_digits = 0;
         i = 0;
         while (i < value2.Length)
         {
             result = result + value2.Substring(value2.Length - 1 - i, 1);
-            num++;
-            if (num == 3)
+            group_digits++;
+            if (group_digits == 3)
             {
-                num = 0;
+                group_digits = 0;
                 if (value2.Length > 3 && value2.Length - 1 != i)
                     result = result + ",";
             }
